@@ -3,7 +3,7 @@
  * multiplier. bet picks a GamblingType by walking cumulative rates from GamblingLD or
  * GamblingLDBlueprint against a dice roll, and records a platform stat. It then maps the type to
  * an item id by filtering the GameModel catalog and picking one match uniformly at random.
- * Weapons, armor and resources are limited to levels from a theme minimum up to the player's item
+ * Weapons, armor, heroic items and resources are limited to levels from a theme minimum up to the player's item
  * level for the current quest.
  */
 using System;
@@ -180,7 +180,7 @@ public class GamblingUtils
             case GamblingType.ARMOR:
                 return selectArmor(minLevel, PlayerModel.Instance.player.getItemLevel(PlayerModel.Instance.player.currentQuestNumber));
             case GamblingType.HEROIC_ITEM:
-                return selectArmor(minLevel, PlayerModel.Instance.player.getItemLevel(PlayerModel.Instance.player.currentQuestNumber));
+                return selectHeroic(minLevel, PlayerModel.Instance.player.getItemLevel(PlayerModel.Instance.player.currentQuestNumber));
             case GamblingType.SUPER_POTION:
                 return selectSuperPotion(1, 3);
             case GamblingType.RESOURCE:

@@ -137,13 +137,13 @@ public class TalentHover : MonoBehaviour
 
         if (talent.autoCritOnEffectId != 0)
         {
-            Spell mySpell = GameModel.Instance.spellList.ElementAt(talent.spellId);
             Effect myEffect = GameModel.Instance.effectList.ElementAt(talent.autoCritOnEffectId);
 
             this.talentDesc.text = Strings.Get("AUTO_CRIT_ON_EFFECT")
                                         .Replace("%effect", Strings.Get(myEffect.name));
             if (talent.spellId != -1)
             {
+                Spell mySpell = GameModel.Instance.spellList.ElementAt(talent.spellId);
                 this.talentDesc.text = Strings.Get("AUTO_CRIT_ON_EFFECT_WITH_SPELL")
                                              .Replace("%effect", Strings.Get(myEffect.name))
                                              .Replace("%spell", Strings.Get(mySpell.name));
@@ -178,7 +178,7 @@ public class TalentHover : MonoBehaviour
         {
             Effect myEffect = GameModel.Instance.effectList.ElementAt(talent.effectOnKill);
             this.talentDesc.text = Strings.Get("EFFECT_ON_KILL")
-                                          .Replace("%effec", Strings.Get(myEffect.name));
+                                          .Replace("%effect", Strings.Get(myEffect.name));
         }
 
         if (talent.increaseEffectLevelOnAllSpells != 0)

@@ -1,0 +1,17 @@
+// The scene set-ups: what each scene file would hold, built in code and registered with the engine.
+using UnityEngine;
+
+public static class Scenes
+{
+    // Registering again replaces the same entries, so every test may call this.
+    public static void RegisterAll()
+    {
+        // each scene's set-up registers here
+        Engine.RegisterScene("ShopScene", ShopScene.Build);
+        Engine.RegisterScene("CampaignScene", CampaignScene.Build);
+        Engine.RegisterScene("ManorScene", ManorScene.Build);
+        Engine.RegisterScene("ExplorationScene", ExplorationScene.Build);
+        Engine.RegisterScene("EquipmentScene", EquipmentScene.Build);
+        Engine.RegisterScene("FightScene", FightScene.Build);
+    }
+}

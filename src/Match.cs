@@ -1,0 +1,6 @@
+/*
+ * An arena match: the opponent met in the dungeon.
+ */
+public class Match {
+	public OnlineProfile player;
+}

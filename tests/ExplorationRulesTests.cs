@@ -1,0 +1,177 @@
+/*
+ * The rules the exploration screen rests on, over quest 0's dungeon as GameModel reads it (5x4
+ * rooms, y upward): route finding, openings, toggle switch, keys, dialogs and bonus challenges.
+ */
+using System.Collections.Generic;
+using System.Linq;
+using Xunit;
+
+public class ExplorationRulesTests
+{
+    static DungeonModel Begin()
+    {
+        TestSetup.Fresh();
+        DungeonService.BeginDungeon(GameModel.Instance.GetQuestList()[0]);
+        return DungeonModel.Instance;
+    }
+
+    static Room At(int x, int y)
+    {
+        return DungeonModel.Instance.dungeon.roomList.Find(r => r.posX == x && r.posY == y);
+    }
+
+    static int Index(int x, int y)
+    {
+        return DungeonModel.Instance.dungeon.roomList.IndexOf(At(x, y));
+    }
+
+    static string Coords(List<Room> path)
+    {
+        return path == null ? "none" : string.Join(" ", path.Select(r => r.coordsAsString()));
+    }
+
+    static string AutoMove(Room start, Room end, List<int> visited, List<int> cleaned)
+    {
+        return Coords(MultipleMoveUtil.getShortestPath(start, end, DungeonModel.Instance.dungeon, visited, cleaned));
+    }
+
+    [Fact]
+    public void BeginDungeon_StartsAtTheEntranceOfAFreshCopy()
+    {
+        DungeonModel model = Begin();
+        DungeonService.addAKey();
+        model.timer = 60;
+        DungeonService.BeginDungeon(GameModel.Instance.GetQuestList()[0]);
+
+        Assert.Same(model.dungeon.getEntranceRoom(), model.getCurrentRoom());
+        Assert.Equal(new List<int> { model.currentRoomIndex }, model.visitedRoomIndex);
+        Assert.Equal(0, DungeonService.getNumberOfKey());
+        Assert.Equal(0, model.timer);
+        Assert.NotSame(GameModel.Instance.GetQuestList()[0].dungeon.roomList[0], model.dungeon.roomList[0]);
+    }
+
+    [Fact]
+    public void ShortestPath_FollowsOpeningsOrFindsNone()
+    {
+        Begin();
+        Assert.Equal("(1, 0) (1, 1) (1, 2)", Coords(MultipleMoveUtil.getShortestPath(At(0, 0), At(1, 2), DungeonModel.Instance.dungeon)));
+        Assert.Equal("(1, 0) (1, 1) (1, 2) (1, 3) (2, 3)", Coords(MultipleMoveUtil.getShortestPath(At(0, 0), At(2, 3), DungeonModel.Instance.dungeon)));
+        // (4, 2) is walled on every side until the toggle switch opens it.
+        Assert.Null(MultipleMoveUtil.getShortestPath(At(0, 0), At(4, 2), DungeonModel.Instance.dungeon));
+    }
+
+    [Fact]
+    public void AutoMovePath_CrossesOnlyVisitedRoomsWithoutBlockers()
+    {
+        Begin();
+        List<int> visited = new List<int> { Index(0, 0), Index(1, 0), Index(1, 1), Index(1, 2) };
+        // The goblins of (1, 1) block the way until their room is cleaned.
+        Assert.Equal("none", AutoMove(At(1, 2), At(0, 0), visited, new List<int>()));
+        Assert.Equal("(1, 1) (1, 0) (0, 0)", AutoMove(At(1, 2), At(0, 0), visited, new List<int> { Index(1, 1) }));
+        // A blocker may be the goal itself.
+        Assert.Equal("(1, 0) (1, 1)", AutoMove(At(0, 0), At(1, 1), visited, new List<int>()));
+        // An unvisited goal is never reached.
+        Assert.Equal("none", AutoMove(At(0, 0), At(1, 3), visited, new List<int> { Index(1, 1) }));
+    }
+
+    [Fact]
+    public void Passage_NeedsBothRoomsOpenTowardEachOther()
+    {
+        Begin();
+        Assert.True(MovementPath.hasAPathBetweenRooms(At(0, 0), At(1, 0)));
+        Assert.True(MovementPath.hasAPathBetweenRooms(At(0, 1), At(0, 0)));
+        Assert.False(MovementPath.hasAPathBetweenRooms(At(0, 1), At(1, 1)));
+        At(0, 1).openRight = true;
+        Assert.False(MovementPath.hasAPathBetweenRooms(At(0, 1), At(1, 1)));
+        Assert.True(At(1, 0).hasAnAccessToRoom(At(1, 1)));
+        Assert.False(At(0, 0).hasAnAccessToRoom(At(1, 1)));
+        Assert.False(At(2, 1).hasAnAccessToRoom(At(2, 0)));
+    }
+
+    [Fact]
+    public void ToggleSwitch_FlipsTheOpeningsItNamesOnBothRooms()
+    {
+        DungeonModel model = Begin();
+        Room switchRoom = At(3, 2);
+        ToggleSwitchManager.ActivateToggleSwitch(switchRoom.toggleSwitch, model.dungeon);
+        Assert.True(switchRoom.canGoRight() && At(4, 2).canGoLeft());
+        Assert.True(switchRoom.canGoBottom());
+        Assert.Equal("(4, 2)", Coords(MultipleMoveUtil.getShortestPath(switchRoom, At(4, 2), model.dungeon)));
+
+        ToggleSwitchManager.ActivateToggleSwitch(switchRoom.toggleSwitch, model.dungeon);
+        Assert.False(switchRoom.canGoRight() || At(4, 2).canGoLeft());
+    }
+
+    [Fact]
+    public void Keys_AreCountedAndSpent_HeroicKeyComesFromItsBeatenGroup()
+    {
+        Begin();
+        DungeonService.addAKey();
+        DungeonService.addAKey();
+        Assert.True(DungeonService.hasEnoughKey(At(3, 3).numberOfKeyRequired));
+        Assert.False(DungeonService.hasEnoughKey(3));
+        DungeonService.removeKeys(At(3, 1).numberOfKeyRequired);
+        Assert.Equal(1, DungeonService.getNumberOfKey());
+
+        DungeonService.setRoomAsCleaned(Index(1, 1));
+        Assert.False(DungeonService.hasAHeroicKey());
+        DungeonService.setRoomAsCleaned(Index(2, 3));
+        DungeonService.setRoomAsCleaned(Index(2, 3));
+        Assert.True(DungeonService.hasAHeroicKey());
+        Assert.Equal(2, DungeonModel.Instance.cleanedRoomIndex.Count);
+    }
+
+    [Fact]
+    public void AlternativeDialog_ShowsOnceItsConditionDialogWasViewed()
+    {
+        Begin();
+        Room hermit = At(0, 2);
+        List<string> viewed = PlayerModel.Instance.player.dialogAlreadyViewed;
+        Assert.False(hermit.hasAnAlternativeDialogRespectCondition());
+        viewed.Add(At(1, 1).getMonsterGroup().dialog.getDialogId());
+        Assert.True(hermit.hasAnAlternativeDialogRespectCondition());
+        viewed.Add(hermit.alternativeDialog.getDialogId());
+        Assert.False(hermit.hasAnAlternativeDialogRespectCondition());
+        Assert.True(hermit.hasReadAlternativeDialog());
+    }
+
+    [Fact]
+    public void BonusChallenges_CheckTheRunCounters()
+    {
+        DungeonModel model = Begin();
+        model.numberOfPotionUsed = 3;
+        model.numberOfSkillsUsed = 4;
+        Assert.True(BonusChallengeValidator.doesPlayerHasSuccessBonus(BonusChallenge.MAX_POTION_3));
+        Assert.False(BonusChallengeValidator.doesPlayerHasSuccessBonus(BonusChallenge.NO_POTION));
+        Assert.False(BonusChallengeValidator.doesPlayerHasSuccessBonus(BonusChallenge.MAX_SKILL_3));
+        Assert.True(BonusChallengeValidator.doesPlayerHasSuccessBonus(BonusChallenge.NO_TRAP_ACTIVATED));
+        model.numberOfTrapTriggered = 1;
+        Assert.False(BonusChallengeValidator.doesPlayerHasSuccessBonus(BonusChallenge.NO_TRAP_ACTIVATED));
+
+        Assert.True(BonusChallengeValidator.doesPlayerHasSuccessBonus(BonusChallenge.NO_DEATH));
+        model.team.warriorList[0].life = 0;
+        Assert.False(BonusChallengeValidator.doesPlayerHasSuccessBonus(BonusChallenge.NO_DEATH));
+
+        model.dungeon = null;
+        Assert.False(BonusChallengeValidator.doesPlayerHasSuccessBonus(BonusChallenge.MAX_POTION_3));
+    }
+
+    [Fact]
+    public void BonusChallenges_CheckTheRooms()
+    {
+        DungeonModel model = Begin();
+        Assert.False(BonusChallengeValidator.doesPlayerHasSuccessBonus(BonusChallenge.ALL_MONSTERS_DEAD));
+        Assert.False(BonusChallengeValidator.doesPlayerHasSuccessBonus(BonusChallenge.ALL_ES_INSPECTED));
+        Assert.False(BonusChallengeValidator.doesPlayerHasSuccessBonus(BonusChallenge.EXPLORED_100_POURCENT));
+        DungeonService.setRoomAsCleaned(Index(1, 1));
+        DungeonService.setRoomAsCleaned(Index(2, 3));
+        DungeonService.setRoomAsCleaned(Index(4, 1));
+        for (int i = 0; i < model.dungeon.roomList.Count; i++)
+        {
+            model.addRoomAsVisited(i);
+        }
+        Assert.True(BonusChallengeValidator.doesPlayerHasSuccessBonus(BonusChallenge.ALL_MONSTERS_DEAD));
+        Assert.True(BonusChallengeValidator.doesPlayerHasSuccessBonus(BonusChallenge.ALL_ES_INSPECTED));
+        Assert.True(BonusChallengeValidator.doesPlayerHasSuccessBonus(BonusChallenge.EXPLORED_100_POURCENT));
+    }
+}

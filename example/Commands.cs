@@ -5,6 +5,7 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
@@ -73,8 +74,10 @@ public static class Commands
                 MethodInfo method = FindMethod(c.GetType(), methodName, args.Length);
                 if (method == null) continue;
                 ParameterInfo[] parameters = method.GetParameters();
-                object[] values = new object[args.Length];
+                object[] values = new object[parameters.Length];
                 for (int i = 0; i < args.Length; i++) values[i] = Convert(args[i], parameters[i].ParameterType);
+                // a pointer handler (OnBeginDrag, OnDrag, OnEndDrag...) gets an event at the mouse position
+                if (parameters.Length > args.Length) values[args.Length] = new PointerEventData { position = Input.mousePosition };
                 called = true;
                 try { method.Invoke(c, values); }
                 catch (TargetInvocationException e) when (e.InnerException != null) { Report(e.InnerException); }
@@ -89,7 +92,8 @@ public static class Commands
     {
         for (Type t = type; t != null; t = t.BaseType)
             foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                if (m.Name == name && m.GetParameters().Length == parameterCount) return m;
+                if (m.Name == name && (m.GetParameters().Length == parameterCount
+                    || m.GetParameters().Length == parameterCount + 1 && m.GetParameters()[parameterCount].ParameterType == typeof(PointerEventData))) return m;
         return null;
     }
 

@@ -1,14 +1,8 @@
-// The exploration screen: ExplorationMain and ExplorationMap on "Map", whose children are the room
-// cards ("Cell X Y", made from the Cell prefab) and the token "CharToken" with its arrows ("Arrow Up",
-// "Arrow Down", "Arrow Left", "Arrow Right"); the camera tagged MainCamera; on "Canvas" the HUD
-// (loading mask, keys, camera button "Camera", bonus challenges, mode texts, skill bars "SkillsBar"
-// and "SkillsBarForGamePad", buttons "Exit" and "Team"), the intro ("Intro", its "Intro Next"), the
-// help windows and tutorials, and the modals with their buttons wired as the scene file wires them:
-// "Fight" (StartFight), "Trap Continue" (moveToSelectedCell), "Trap Result Continue", "Dialog Next",
-// "Inspect" / "Close Event", "Close Sign", "PasswordInput" with "Password OK" / "Password Cancel",
-// "Confirm Yes" / "Confirm No", "Treasure Yes" / "Treasure No", "Treasure Continue" and "Leave"
-// (exitDungeon). The menus prefab (team modal, right menu with FighterDetail, bottom bar) and the
-// Cell prefab are assets, instantiated by the scripts.
+// The exploration screen: ExplorationMain and ExplorationMap on "Map", parent of the room cards
+// ("Cell X Y", from the Cell prefab) and of "CharToken" with its arrows ("Arrow Up" ...); the camera
+// tagged MainCamera; on "Canvas" the HUD, intro, help windows and the modals, their buttons wired as
+// the scene file wires them ("Fight" -> StartFight, "Trap Continue" -> moveToSelectedCell, "Password
+// OK", "Treasure Yes", "Confirm Yes", "Leave" ...). The menus and Cell prefabs are assets.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

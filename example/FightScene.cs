@@ -66,6 +66,7 @@ public static class FightScene
         subeffect.AddComponent<Image>().sprite = Resources.Load<Sprite>("sprites/fight/animations/effects/subeffect/subeffect_0");
         subeffect.AddComponent<Animator>();
         fighter.effectAnimation.subeffect = subeffect;
+        fighter.effectAnimation.gameObject.SetActive(false);
         Engine.RegisterPrefab("prefabs/fight/Fighter", fighter.gameObject);
         fight.fighterPrefab = fighter.gameObject;
     }

@@ -13,5 +13,7 @@ public static class Scenes
         Engine.RegisterScene("ExplorationScene", ExplorationScene.Build);
         Engine.RegisterScene("EquipmentScene", EquipmentScene.Build);
         Engine.RegisterScene("FightScene", FightScene.Build);
+        // the infinite tower's scene holds no script of this project: it loads empty
+        Engine.RegisterScene("InfiniteDungeonScene", () => { });
     }
 }

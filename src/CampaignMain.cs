@@ -28,12 +28,13 @@ public class CampaignMain : MonoBehaviour {
 				newestFinished = i;
 			}
 		}
-		for (int i = 0; i < newestFinished && i < pathList.Count; i++) {
-			pathList[i].showPathDone();
-		}
-		if (newestFinished >= 0 && newestFinished < pathList.Count) {
-			pathList[newestFinished].showPathWithAnimation();
-			Debug.Log("Paths shown up to flag " + (newestFinished + 1));
+		for (int i = 0; i <= newestFinished && i < pathList.Count; i++) {
+			if (i < newestFinished) {
+				pathList[i].showPathDone();
+			} else {
+				pathList[i].showPathWithAnimation();
+			}
+			Debug.Log("Path " + i + (i < newestFinished ? " done" : " shown with animation"));
 		}
 		if (PlayerService.hasFinishQuest(questList.Count - 1)) {
 			endOfTheGame.gameObject.SetActive(true);

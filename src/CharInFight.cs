@@ -65,6 +65,7 @@ public class CharInFight : MonoBehaviour, IPointerDownHandler
 		effectApplied.turnLeft = effect.duration;
 		this.effectIcon.gameObject.SetActive(true);
 		this.effectIcon.loadForEffectApplied(effectApplied);
+		this.effectAnimation.gameObject.SetActive(true);
 		this.effectAnimation.subeffect.GetComponent<SubEffectBehaviour>().subeffectId = effect.effectId;
 		this.effectAnimation.playSoundFight(effect.name);
 	}

@@ -54,10 +54,9 @@ public class DevUtils {
 		return false;
 	}
 
-	// An altered Android build. The engine stand-in has no Application.genuine: no build counts as
-	// altered.
+	// An Android build altered after it was made.
 	public static bool IsOnHackedAndroidVersion() {
-		return false;
+		return isAndroid() && !Application.genuine;
 	}
 
 	public static bool hasAnyHelpModalOpen() {

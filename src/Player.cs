@@ -33,9 +33,10 @@ public class Player {
 		return GameModel.Instance.GetQuestList()[currentQuestNumber].dungeon.theme;
 	}
 
-	// The highest item level found around a quest: one more level every 5 quests.
+	// The highest item level found around a quest: two levels a theme, so it never falls below the
+	// theme's minimum level (GamblingUtils.getLevelMinForTheme).
 	public int getItemLevel(int questNumber) {
-		return questNumber / 5 + 1;
+		return GameModel.Instance.GetQuestList()[questNumber].dungeon.theme * 2;
 	}
 
 	public void Save() {

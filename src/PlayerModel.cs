@@ -3,7 +3,6 @@
  * first access, else a new player with a starting team), the dungeon run in progress, and the
  * controllers of the scene being shown, registered by their scenes.
  */
-using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 

@@ -12,9 +12,8 @@ public class Quest {
 	public List<BonusChallenge> bonusChallengeList = new List<BonusChallenge>();
 	public bool isManor;
 	public bool isInfiniteDungeon;
-	public int goldWin;
 
 	public int getGoldWin() {
-		return goldWin;
+		return dungeon.treasure.gold;
 	}
 }

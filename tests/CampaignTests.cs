@@ -134,7 +134,7 @@ public class CampaignTests
         try { Click("Flag 0", "Feedback", "Website"); }
         finally { Console.SetOut(console); }
         Assert.Contains("http://steamcommunity.com/app/429620/discussions/", output.ToString());
-        Assert.Contains(ConstantsDR.GetStoreURL(), output.ToString());
+        Assert.Contains("OpenURL: http://store.steampowered.com/app/429620/", output.ToString());
         Click("CloseQuestWindow");
         Assert.False(Active("QuestDetailWindow"));
     }

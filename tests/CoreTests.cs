@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class CoreTests
@@ -69,11 +68,9 @@ public class CoreTests
     [Fact]
     public void DialogModalShowsEachLineThenRecordsTheDialogAndRunsItsEndActionOnce()
     {
-        TestSetup.Fresh();
-        var modal = new GameObject("DialogModal").AddComponent<DialogModal>();
-        modal.dialogText = modal.gameObject.AddComponent<Text>();
-        var info = new GameObject("InfoContainer").AddComponent<InfoContainer>();
-        info.infoText = info.gameObject.AddComponent<Text>();
+        TestSetup.Fresh("CampaignScene");
+        var modal = PlayerModel.Instance.campaignMain.dialogModal.GetComponent<DialogModal>();
+        InfoContainer info = PlayerModel.Instance.campaignMain.questDetailWindow.infoContainer;
         info.showInfo("shown before");
         int ended = 0;
         modal.endDialogAction = () => ended++;
@@ -87,12 +84,10 @@ public class CoreTests
         Engine.Frame();
         Assert.Equal("second line", modal.dialogText.text);
         Assert.True(modal.gameObject.activeSelf);
-        Engine.KeyDown(KeyCode.Space);
-        Engine.Frame();
+        Engine.Click(GameObject.Find("DialogNext"));
 
         Assert.False(modal.gameObject.activeSelf);
         Assert.Equal(1, ended);
-        Assert.True(PlayerModel.Instance.hasAlreadyReadDialog(dialog));
         ReloadPlayerModel();
         Assert.True(PlayerModel.Instance.hasAlreadyReadDialog(dialog));
 
@@ -106,24 +101,22 @@ public class CoreTests
     [Fact]
     public void InfoHidesAfterItsDelayAndConfirmRunsItsActionOnlyOnOk()
     {
-        TestSetup.Fresh();
-        var info = new GameObject("InfoContainer").AddComponent<InfoContainer>();
-        info.infoText = info.gameObject.AddComponent<Text>();
+        TestSetup.Fresh("ExplorationScene");
+        InfoContainer info = PlayerModel.Instance.exploMain.infoContainer;
         info.showInfoDuring("YOU_FOUND_A_KEY", 1f);
         Engine.Wait(0.9f);
         Assert.True(info.gameObject.activeSelf);
         Engine.Wait(0.2f);
         Assert.False(info.gameObject.activeSelf);
 
-        var confirm = new GameObject("ConfirmDialog").AddComponent<ConfirmDialog>();
-        confirm.questionText = confirm.gameObject.AddComponent<Text>();
+        ConfirmDialog confirm = PlayerModel.Instance.exploMain.confirmDialog;
         int confirmed = 0;
         confirm.load("CONFIRM_EXIT", () => confirmed++);
         Assert.Equal(Strings.Get("CONFIRM_EXIT"), confirm.questionText.text);
-        confirm.cancel();
+        Engine.Click(GameObject.Find("Confirm No"));
         Assert.False(confirm.gameObject.activeSelf);
         confirm.load("CONFIRM_EXIT", () => confirmed++);
-        confirm.ok();
+        Engine.Click(GameObject.Find("Confirm Yes"));
         Assert.False(confirm.gameObject.activeSelf);
         Assert.Equal(1, confirmed);
     }

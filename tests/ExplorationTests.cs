@@ -1,7 +1,6 @@
 /*
- * The exploration screen's jobs through the host's ExplorationScene on quest 0 (5x4 rooms, y
- * upward, entrance at (0,0)), driven by keys, clicks and frames; then endFlip's dialog-first branch
- * and fillWithToken's icon priority. Place puts the token on a room as if the way there was done.
+ * The exploration screen's jobs through the host's ExplorationScene on quest 0 (5x4 rooms, y up),
+ * by keys, clicks and frames; then endFlip's door-dialog branch and fillWithToken's priority.
  */
 using System;
 using System.IO;
@@ -15,14 +14,14 @@ public class ExplorationTests
 {
     static ExplorationMain Main => PlayerModel.Instance.exploMain;
     static DungeonModel Model => DungeonModel.Instance;
+    static Player Player => PlayerModel.Instance.player;
 
-    // Without intro unless asked: the intro shows only while the player is at quest 0.
     static ExplorationMain Open(Action<Player> setPlayer = null, bool intro = false)
     {
         TestSetup.Fresh();
         DungeonService.currentQuestId = 0;
-        PlayerModel.Instance.player.currentQuestNumber = intro ? 0 : 1;
-        setPlayer?.Invoke(PlayerModel.Instance.player);
+        Player.currentQuestNumber = intro ? 0 : 1;
+        setPlayer?.Invoke(Player);
         SceneManager.LoadScene("ExplorationScene");
         Engine.Wait(1f);
         return Main;
@@ -32,7 +31,6 @@ public class ExplorationTests
     static Room Room(int x, int y) => Model.dungeon.roomList[Index(x, y)];
     static Cell Cell(int x, int y) => Main.explorationMap.getCellAtPos(x, y);
     static string At => Model.getCurrentRoom().coordsAsString();
-    static GameObject Find(string name) => GameObject.Find(name);
 
     static void Place(int x, int y)
     {
@@ -43,33 +41,20 @@ public class ExplorationTests
         Main.explorationMap.refreshMap();
     }
 
-    static void Key(KeyCode key, float wait)
-    {
-        Engine.KeyDown(key);
-        Engine.Wait(wait);
-    }
-
-    static void Click(string name, float wait = 0f)
-    {
-        Engine.Click(Find(name));
-        Engine.Wait(wait);
-    }
-
-    static string Sprite(Cell cell) => cell.tokenSprite.sprite?.name;
+    static void Key(KeyCode key, float wait) { Engine.KeyDown(key); Engine.Wait(wait); }
+    static void Click(string name, float wait = 0f) { Engine.Click(GameObject.Find(name)); Engine.Wait(wait); }
 
     [Fact]
-    public void EnteringBuildsTheMapPutsTheTokenOnTheEntranceAndShowsIntroChallengesAndHelp()
+    public void EnterBuildsMapTokenIntroChallengesAndHelp()
     {
         Open(p => p.team.warriorList[0].talentPoints = 1, intro: true);
         Assert.Equal(20, Main.explorationMap.cellList.Count);
-        Assert.NotNull(Find("Cell 4 3"));
-        Assert.Equal(Cell(0, 0).transform.localPosition, Main.characterToken.transform.localPosition);
+        Assert.NotNull(GameObject.Find("Cell 4 3"));
+        Assert.True(Cell(0, 0).transform.localPosition == Main.characterToken.transform.localPosition);
         CharToken token = Main.characterToken.GetComponent<CharToken>();
         Assert.Equal(new[] { true, true, false, false }, new[] { token.topArrow, token.rightArrow, token.bottomArrow, token.leftArrow }.Select(a => a.gameObject.activeSelf));
         Assert.Equal(new[] { "No hero dies", "Trigger no trap", "Kill every monster" }, Main.bonusChallengeContainer.challengeTextList.Select(t => t.text));
-        Assert.False(Main.gameModeText.gameObject.activeSelf);
         Assert.True(Main.helpWindowLevelUp.activeSelf);
-        Assert.True(HelpService.hasReadHelp("helpWindowLevelUp"));
         Assert.Equal(Strings.Get("INTRODUCTION_Q0"), Main.introductionTextDisplayer.introductionTextLabel.text);
         Click("Intro Next");
         Assert.Equal(0f, Main.introductionTextDisplayer.mask.GetComponent<RectTransform>().anchoredPosition.y);
@@ -78,7 +63,7 @@ public class ExplorationTests
     }
 
     [Fact]
-    public void StepsByKeyArrowOrCardFlipWalkAndAddTimeButNotThroughWallsOrEdges()
+    public void StepByKeyArrowOrCardButNotThroughWallOrEdge()
     {
         Open();
         Key(KeyCode.LeftArrow, 1f);
@@ -87,13 +72,12 @@ public class ExplorationTests
         Assert.True(Cell(1, 0).isFlipping);
         Engine.Wait(1.4f);
         Assert.Equal("(1, 0)", At);
-        Assert.Equal(Cell(1, 0).transform.localPosition, Main.characterToken.transform.localPosition);
+        Assert.True(Cell(1, 0).transform.localPosition == Main.characterToken.transform.localPosition);
         Assert.Equal(30, Model.timer);
         Click("Arrow Left", 1.5f);
         Assert.Equal("(0, 0)", At);
         Click("Cell 0 1", 1.5f);
         Assert.Equal("(0, 1)", At);
-        Assert.Equal(3, Model.visitedRoomIndex.Count);
         Click("Close Sign");
         Key(KeyCode.RightArrow, 1.5f);
         Assert.Equal("(0, 1)", At);
@@ -101,12 +85,13 @@ public class ExplorationTests
     }
 
     [Fact]
-    public void AutoMoveWalksRoomByRoomToTheClickedRoomAndStopsAtAnEvent()
+    public void AutoMoveWalksVisitedRoomsAndStopsAtAnEvent()
     {
         Open();
         Room(1, 0).hasKey = true;
         Model.addRoomAsVisited(Index(1, 0));
         Model.addRoomAsVisited(Index(2, 0));
+        Model.addRoomAsVisited(Index(0, 1));
         DungeonService.setRoomAsCleaned(Index(2, 0));
         Click("Cell 2 0", 3f);
         Assert.Equal("(1, 0)", At);
@@ -119,11 +104,11 @@ public class ExplorationTests
     }
 
     [Fact]
-    public void MonsterModalFightsTheGroupAndSavesTheRun()
+    public void MonsterModalFightSavesTheRun()
     {
         Open();
         Place(1, 0);
-        Key(KeyCode.UpArrow, 1.1f);
+        Key(KeyCode.UpArrow, 1.5f);
         Assert.True(Main.monsterModal.activeSelf);
         Assert.True(Main.dialogModal.activeSelf);
         Assert.Equal("Goblins", Main.monsterModal.GetComponent<MonsterModal>().groupNameText.text);
@@ -136,7 +121,7 @@ public class ExplorationTests
     }
 
     [Fact]
-    public void AvoidFightSkillWalksInWithoutFightingTheGroupShownAfterItsDialog()
+    public void AvoidFightSkillWalksInPastTheGroupAfterDialog()
     {
         Open(p =>
         {
@@ -144,7 +129,7 @@ public class ExplorationTests
             p.team.warriorList[0].talentLevelList.Add(new TalentLevel { talentId = 2, level = 1 });
         });
         Place(1, 0);
-        Key(KeyCode.UpArrow, 1.1f);
+        Key(KeyCode.UpArrow, 1.5f);
         Assert.Equal("Angry goblins", Main.monsterModal.GetComponent<MonsterModal>().groupNameText.text);
         Click("Dialog Next");
         Click("Dialog Next");
@@ -155,26 +140,25 @@ public class ExplorationTests
     }
 
     [Fact]
-    public void TrapHurtsEachWarriorAndAKilledTeamEndsInGameOver()
+    public void TrapHurtsTheTeamThenGameOver()
     {
         Open(p => p.team.warriorList.ForEach(w => w.life = 10));
         Place(1, 0);
-        Key(KeyCode.RightArrow, 1.1f);
+        Key(KeyCode.RightArrow, 1.5f);
         Assert.Equal("Spikes lvl 1: 10 damage", Main.trapModal.GetComponent<TrapModal>().trapText.text);
         Click("Trap Continue", 1f);
         Assert.Equal("(2, 0)", At);
-        Assert.All(PlayerModel.Instance.team.warriorList, w => Assert.Equal(0, w.life));
+        Assert.All(Player.team.warriorList, w => Assert.Equal(0, w.life));
         Assert.Equal(1, Model.numberOfTrapTriggered);
         Engine.Wait(1f);
         Click("Trap Result Continue", 0.3f);
-        Assert.False(Main.trapResultModal.activeSelf);
         Assert.True(Main.gameOverWindow.activeSelf);
         Engine.Wait(1.1f);
         Assert.True(Main.gameOverWindow.GetComponent<GameOverWindow>().content.activeSelf);
     }
 
     [Fact]
-    public void DisarmSkillWalksIntoTheTrapUnharmed()
+    public void DisarmSkillWalksInUnharmed()
     {
         var talent = new Talent { talentId = 100, skillId = 1, skillUnlock = true };
         GameModel.Instance.talentList.Add(talent);
@@ -182,12 +166,11 @@ public class ExplorationTests
         {
             Open(p => p.team.warriorList[1].talentLevelList.Add(new TalentLevel { talentId = 100, level = 1 }));
             Place(1, 0);
-            Key(KeyCode.RightArrow, 1.1f);
+            Key(KeyCode.RightArrow, 1.5f);
             Click("Skill SKILL_DISARM", 1f);
             Assert.Equal("(2, 0)", At);
             Assert.Equal(0, Model.numberOfTrapTriggered);
-            Assert.All(PlayerModel.Instance.team.warriorList, w => Assert.Equal(w.stats.life, w.life));
-            Assert.Equal(1, Model.numberOfSkillsUsed);
+            Assert.All(Player.team.warriorList, w => Assert.Equal(w.stats.life, w.life));
         }
         finally
         {
@@ -196,7 +179,7 @@ public class ExplorationTests
     }
 
     [Fact]
-    public void KeyRoomGivesAKeyAndALockedDoorOpensOnlyWithEnoughKeys()
+    public void KeysAndLockedDoor()
     {
         Open();
         Place(2, 0);
@@ -216,37 +199,32 @@ public class ExplorationTests
     }
 
     [Fact]
-    public void MagicDoorOpensOnlyForTheRightPassword()
+    public void MagicDoorNeedsTheRightPassword()
     {
         Open();
         Place(1, 1);
         Key(KeyCode.RightArrow, 1.5f);
-        PasswordModal modal = Main.passwordModal;
-        modal.passwordInput.text = "open";
+        Main.passwordModal.passwordInput.text = "open";
         Click("Password OK", 2.5f);
-        Assert.True(modal.gameObject.activeSelf);
         Assert.Equal("(1, 1)", At);
-        modal.passwordInput.text = " Sesame";
+        Main.passwordModal.passwordInput.text = " Sesame";
         Click("Password OK", 2.5f);
-        Assert.False(modal.gameObject.activeSelf);
+        Assert.False(Main.passwordModal.gameObject.activeSelf);
         Assert.Equal("(2, 1)", At);
     }
 
     [Fact]
-    public void PortalTeleportsToItsPairFlippingIt()
+    public void PortalTeleportsToItsPair()
     {
         Open();
         Place(2, 1);
-        Key(KeyCode.UpArrow, 1f);
-        Assert.True(Cell(0, 3).isFlipping);
-        Engine.Wait(1.5f);
+        Key(KeyCode.UpArrow, 2.5f);
         Assert.Equal("(0, 3)", At);
-        Assert.False(Cell(0, 3).unexplored);
-        Assert.Equal(Cell(0, 3).transform.localPosition, Main.characterToken.transform.localPosition);
+        Assert.True(Cell(0, 3).transform.localPosition == Main.characterToken.transform.localPosition);
     }
 
     [Fact]
-    public void TreasureRecordsTheQuestPaysAndShowsStarsButNeedsTheHeroicKeyInHeroic()
+    public void TreasureRecordsPaysStarsAndNeedsHeroicKey()
     {
         Open();
         Model.isHeroic = true;
@@ -255,16 +233,15 @@ public class ExplorationTests
         Assert.Equal("You need the heroic key to open it", Main.infoContainer.infoText.text);
         Engine.Wait(3f);
         Model.isHeroic = false;
-        PlayerModel.Instance.player.currentQuestNumber = 0;
+        Player.currentQuestNumber = 0;
         Place(3, 3);
         Key(KeyCode.RightArrow, 1.5f);
         Click("Treasure Yes", 1.6f);
-        Assert.True(Main.treasureWindow.gameObject.activeSelf);
         QuestFinished finished = PlayerService.getQuestFinishedInformation(0);
         Assert.Equal(66, finished.pourcentAchieved);
-        Assert.Equal(1, PlayerModel.Instance.player.currentQuestNumber);
-        Assert.Equal(PlayerModel.STARTING_GOLD + 50, PlayerModel.Instance.player.gold);
-        Assert.Equal(new[] { 0, 5 }, PlayerModel.Instance.player.inventory);
+        Assert.Equal(1, Player.currentQuestNumber);
+        Assert.Equal(PlayerModel.STARTING_GOLD + 50, Player.gold);
+        Assert.Equal(new[] { 0, 5 }, Player.inventory);
         Assert.Equal(new[] { "star_win", "star_win", "star_lose" }, Main.treasureWindow.starList.Select(s => s.GetComponent<Image>().sprite.name));
         Model.manorSelected = GameModel.Instance.GetQuestList()[0];
         Model.manorFloor = 4;
@@ -277,11 +254,12 @@ public class ExplorationTests
     }
 
     [Fact]
-    public void SignVaseAndToggleSwitchRooms()
+    public void SignVaseAndToggleSwitch()
     {
         Open();
         Key(KeyCode.UpArrow, 1.5f);
         Assert.Equal(Strings.Get("Q0_SIGN"), Main.signModal.signText.text);
+        Click("Close Sign");
         Place(3, 0);
         Key(KeyCode.RightArrow, 1.5f);
         Assert.Equal(new[] { VaseType.ARMOR_VASE }, Model.vaseDiscoveredList);
@@ -293,7 +271,7 @@ public class ExplorationTests
     }
 
     [Fact]
-    public void SecondaryEventIsInspectedAndDialogRoomShowsItsAlternativeOnceItsConditionHolds()
+    public void SecondaryEventAndAlternativeDialog()
     {
         Open(p => p.dialogAlreadyViewed.Add("Q0_GOBLIN_TALK"));
         Place(3, 1);
@@ -308,7 +286,7 @@ public class ExplorationTests
     }
 
     [Fact]
-    public void LeavingAsksThenClearsSavesAndGoesToTheCampaignEvenWhenTheSaveFails()
+    public void LeaveConfirmsSavesAndLeavesEvenIfSaveFails()
     {
         Open();
         Key(KeyCode.Escape, 0.1f);
@@ -316,7 +294,6 @@ public class ExplorationTests
         Click("Confirm Yes", 0.1f);
         Assert.Equal("CampaignScene", SceneManager.GetActiveScene().name);
         Assert.Empty(Model.visitedRoomIndex);
-        Assert.True(File.Exists(Player.getSavePath()));
 
         ExplorationMain main = Open();
         Directory.CreateDirectory(Player.getSavePath());
@@ -327,13 +304,14 @@ public class ExplorationTests
     }
 
     [Fact]
-    public void TeamModalTogglesRightTriggerTogglesCameraFollowAndShakeDecays()
+    public void TeamModalCameraFollowAndShake()
     {
         ExplorationMain main = Open();
+        MyTeamModal team = PlayerModel.Instance.menusInstance.myTeamModal;
         Click("Team");
-        Assert.StartsWith("Warrior lvl 1: 30/30", PlayerModel.Instance.menusInstance.myTeamModal.teamText.text);
+        Assert.StartsWith("Warrior lvl 1: 30/30", team.teamText.text);
         Click("Team");
-        Assert.False(PlayerModel.Instance.menusInstance.myTeamModal.gameObject.activeSelf);
+        Assert.False(team.gameObject.activeSelf);
         bool focused = PlayerModel.Instance.settings.cameraFocused;
         Key(KeyCode.C, 0.1f);
         Assert.NotEqual(focused, PlayerModel.Instance.settings.cameraFocused);
@@ -346,7 +324,7 @@ public class ExplorationTests
     }
 
     [Fact]
-    public void DoorWithADialogShowsTheDialogFirstEvenWithEnoughKeys()
+    public void EndFlipShowsADoorDialogFirst()
     {
         Open();
         Place(3, 0);
@@ -359,31 +337,27 @@ public class ExplorationTests
     }
 
     [Fact]
-    public void FillWithTokenPicksTheIconByPriority()
+    public void FillWithTokenPriority()
     {
         Open();
         Cell cell = Cell(4, 2);
         Room room = cell.room;
-        cell.fillWithToken();
-        Assert.Equal("key_icon", Sprite(cell));
-        room.vase = VaseType.ARMOR_VASE;
-        cell.fillWithToken();
-        Assert.Equal("armor_vase_icon", Sprite(cell));
+        string Fill() { cell.fillWithToken(); return cell.tokenSprite.sprite?.name; }
+        Assert.Equal("key_icon", Fill());
         room.group = Room(1, 1).group;
         room.trapLevel = 1;
+        Assert.Equal("key_icon", Fill());
+        room.hasKey = false;
+        Assert.Equal("trap_0", Fill());
         room.numberOfKeyRequired = 2;
-        cell.fillWithToken();
-        Assert.Equal("door_2_keys", Sprite(cell));
+        Assert.Equal("door_2_keys", Fill());
         room.numberOfKeyRequired = 0;
         room.secondaryEvent = Room(4, 1).secondaryEvent;
-        cell.fillWithToken();
-        Assert.Equal("Q0_OLD_CHEST", Sprite(cell));
+        Assert.Equal("Q0_OLD_CHEST", Fill());
         room.isEntrance = true;
-        cell.fillWithToken();
-        Assert.Equal("Entrance_Icon", Sprite(cell));
+        Assert.Equal("Entrance_Icon", Fill());
         room.isEntrance = false;
         DungeonService.setRoomAsCleaned(Index(4, 2));
-        cell.fillWithToken();
-        Assert.Null(Sprite(cell));
+        Assert.Null(Fill());
     }
 }

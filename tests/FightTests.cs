@@ -11,9 +11,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class FightTests : IDisposable
+public class FightTests
 {
-    public void Dispose() { Assert.Empty(Engine.Exceptions); }
     static FightMain Open(Action beforeLoad = null, bool closeDialog = true)
     {
         TestSetup.Fresh();

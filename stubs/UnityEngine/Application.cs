@@ -25,6 +25,8 @@ namespace UnityEngine
     public static class Application
     {
         public static bool isEditor => false;
+        // this build has not been altered after it was made
+        public static bool genuine => true;
         public static bool isPlaying => true;
         public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
 

@@ -7,7 +7,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using static ManorScene;
+using static Scenes;
 
 public static class CampaignScene
 {
@@ -63,7 +63,7 @@ public static class CampaignScene
         window.manorInformationsContainer = Make("ManorInformations", window.windowForManor.transform);
         window.manorFloorLevelList = new List<ManorFloorLevel>();
         for (int floor = 1; floor <= 5; floor++)
-            window.manorFloorLevelList.Add(Floor("Preview Floor " + floor, window.manorInformationsContainer.transform, false));
+            window.manorFloorLevelList.Add(ManorScene.Floor("Preview Floor " + floor, window.manorInformationsContainer.transform, false));
         window.infiniteDungeonInformationsContainer = Make("InfiniteDungeonInformations", window.windowForManor.transform);
         window.floorAchievedText = Add<Text>("FloorAchieved", window.infiniteDungeonInformationsContainer.transform);
 

@@ -6,6 +6,7 @@ using System.Globalization;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
+using static Scenes;
 
 public static class EquipmentScene
 {
@@ -43,7 +44,6 @@ public static class EquipmentScene
         {
             string treeName = "Talents_" + CultureInfo.CurrentCulture.TextInfo.ToTitleCase(classe.name);
             GameObject tree = Make(treeName, null);
-            tree.AddComponent<RectTransform>();
             Transform slots = Make("Slots", tree.transform).transform;
             slots.gameObject.AddComponent<MenuWithSelectableElements>();
             foreach (int talentId in classe.talentIdList)
@@ -103,18 +103,5 @@ public static class EquipmentScene
         hover.pourcentEffectText = Add<Text>(name + " Percent", hover.transform);
         hover.gameObject.SetActive(active);
         return hover;
-    }
-
-    static GameObject Make(string name, Transform parent, bool active = true)
-    {
-        var go = new GameObject(name);
-        if (parent != null) go.transform.SetParent(parent);
-        go.SetActive(active);
-        return go;
-    }
-
-    static T Add<T>(string name, Transform parent) where T : Component
-    {
-        return Make(name, parent).AddComponent<T>();
     }
 }

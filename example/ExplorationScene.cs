@@ -6,6 +6,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using static Scenes;
 
 public static class ExplorationScene
 {
@@ -25,18 +26,18 @@ public static class ExplorationScene
         main.characterToken = Token(map.transform);
         main.abilitiesAudioSource = map.AddComponent<SoundPlayer>();
         main.menuPrefabs = MenusPrefab();
-        main.menuContainer = Ui("MenuContainer", canvas);
+        main.menuContainer = Make("MenuContainer", canvas);
 
-        main.loadingMask = Ui("LoadingMask", canvas);
+        main.loadingMask = Make("LoadingMask", canvas);
         main.loadingMask.AddComponent<Image>().color = Color.black;
-        main.keysGlobalContainer = Ui("Keys", canvas);
-        main.keysCounterContainer = Ui("KeyCounter", main.keysGlobalContainer.transform);
+        main.keysGlobalContainer = Make("Keys", canvas);
+        main.keysCounterContainer = Make("KeyCounter", main.keysGlobalContainer.transform);
         main.keyNumber = Add<Text>("KeyNumber", main.keysCounterContainer.transform);
-        main.HeroicKeyCounterContainer = Ui("HeroicKey", main.keysGlobalContainer.transform);
+        main.HeroicKeyCounterContainer = Make("HeroicKey", main.keysGlobalContainer.transform);
         main.cameraImage = Add<Image>("Camera", canvas);
         Button(main.cameraImage.gameObject, main.explorationMap.enableOrDisableCamera);
-        Button(Ui("Exit", canvas), main.showConfirmDialog);
-        Button(Ui("Team", canvas), main.showMyTeamModal);
+        Button(Make("Exit", canvas), main.showConfirmDialog);
+        Button(Make("Team", canvas), main.showMyTeamModal);
         main.gameModeText = Add<Text>("GameModeText", canvas);
         main.opponentNameText = Add<Text>("OpponentName", canvas);
 
@@ -49,28 +50,28 @@ public static class ExplorationScene
         main.skillsBar = Add<SkillsBar>("SkillsBar", canvas).gameObject;
         main.skillsBarDetailedForGamePad = Add<SkillsBarForGamePad>("SkillsBarForGamePad", canvas);
         main.skillsBarDetailedForGamePad.gameObject.AddComponent<SkillsBar>();
-        main.skillOutFightModal = Ui("SkillOutFightModal", canvas, false);
+        main.skillOutFightModal = Make("SkillOutFightModal", canvas, false);
 
         var intro = main.introductionTextDisplayer = Add<IntroductionDisplayer>("Intro", canvas, false);
         intro.gameObject.AddComponent<Animator>();
         intro.background = Add<Image>("IntroBackground", intro.transform);
         intro.introductionTextLabel = Add<Text>("IntroText", intro.transform);
-        intro.mask = Ui("IntroMask", intro.transform);
+        intro.mask = Make("IntroMask", intro.transform);
         intro.mask.AddComponent<Animator>();
         intro.mask.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 600);
-        Button(Ui("Intro Next", intro.transform), intro.NextOrHide);
+        Button(Make("Intro Next", intro.transform), intro.NextOrHide);
 
-        main.tutoDefault = Ui("TutoDefault", canvas);
-        main.tutoForPad = Ui("TutoForPad", canvas);
-        main.tutoForMobile = Ui("TutoForMobile", canvas);
-        main.tutoDefault2 = Ui("TutoDefault2", canvas);
-        main.tutoForPad2 = Ui("TutoForPad2", canvas);
-        main.tutoCameraDefault = Ui("TutoCameraDefault", canvas);
-        main.tutoCameraMobile = Ui("TutoCameraMobile", canvas);
-        main.tutoEquipDefault = Ui("TutoEquipDefault", canvas);
-        main.tutoEquipForPad = Ui("TutoEquipForPad", canvas);
-        main.tutoEquipForMobile = Ui("TutoEquipForMobile", canvas);
-        main.tutoLevelUpForPad = Ui("TutoLevelUpForPad", canvas);
+        main.tutoDefault = Make("TutoDefault", canvas);
+        main.tutoForPad = Make("TutoForPad", canvas);
+        main.tutoForMobile = Make("TutoForMobile", canvas);
+        main.tutoDefault2 = Make("TutoDefault2", canvas);
+        main.tutoForPad2 = Make("TutoForPad2", canvas);
+        main.tutoCameraDefault = Make("TutoCameraDefault", canvas);
+        main.tutoCameraMobile = Make("TutoCameraMobile", canvas);
+        main.tutoEquipDefault = Make("TutoEquipDefault", canvas);
+        main.tutoEquipForPad = Make("TutoEquipForPad", canvas);
+        main.tutoEquipForMobile = Make("TutoEquipForMobile", canvas);
+        main.tutoLevelUpForPad = Make("TutoLevelUpForPad", canvas);
         main.helpWindowEquipment = Popup("HelpWindowEquipment", canvas, "helpWindow");
         main.helpWindowLevelUp = Popup("HelpWindowLevelUp", canvas, "helpWindow");
 
@@ -81,25 +82,25 @@ public static class ExplorationScene
 
         var dialog = Add<DialogModal>("DialogModal", canvas, false);
         dialog.dialogText = Add<Text>("DialogText", dialog.transform);
-        Button(Ui("Dialog Next", dialog.transform), dialog.next);
+        Button(Make("Dialog Next", dialog.transform), dialog.next);
         main.dialogModal = dialog.gameObject;
 
         var monster = Add<MonsterModal>("MonsterModal", canvas, false);
         monster.gameObject.AddComponent<Animator>();
         monster.groupNameText = Add<Text>("GroupName", monster.transform);
         monster.monstersText = Add<Text>("Monsters", monster.transform);
-        monster.validButton = Button(Ui("Fight", monster.transform), main.StartFight);
+        monster.validButton = Button(Make("Fight", monster.transform), main.StartFight);
         main.monsterModal = monster.gameObject;
 
         var trap = Add<TrapModal>("TrapModal", canvas, false);
         trap.gameObject.AddComponent<Animator>();
         trap.trapText = Add<Text>("TrapText", trap.transform);
-        trap.validButton = Button(Ui("Trap Continue", trap.transform), main.moveToSelectedCell);
+        trap.validButton = Button(Make("Trap Continue", trap.transform), main.moveToSelectedCell);
         main.trapModal = trap.gameObject;
 
         var trapResult = Add<TrapResultModal>("TrapResultModal", canvas, false);
         trapResult.resultText = Add<Text>("TrapResultText", trapResult.transform);
-        trapResult.validButton = Ui("Trap Result Continue", trapResult.transform).AddComponent<Button>();
+        trapResult.validButton = Make("Trap Result Continue", trapResult.transform).AddComponent<Button>();
         main.trapResultModal = trapResult.gameObject;
 
         var secondaryEvent = main.secondaryEventModal = Add<SecondaryEventModal>("SecondaryEventModal", canvas, false);
@@ -107,18 +108,18 @@ public static class ExplorationScene
         secondaryEvent.nameText = Add<Text>("EventName", secondaryEvent.transform);
         secondaryEvent.descriptionText = Add<Text>("EventDescription", secondaryEvent.transform);
         secondaryEvent.eventImage = Add<Image>("EventImage", secondaryEvent.transform);
-        Button(Ui("Inspect", secondaryEvent.transform), secondaryEvent.inspect);
-        Button(Ui("Close Event", secondaryEvent.transform), () => secondaryEvent.gameObject.SetActive(false));
+        Button(Make("Inspect", secondaryEvent.transform), secondaryEvent.inspect);
+        Button(Make("Close Event", secondaryEvent.transform), () => secondaryEvent.gameObject.SetActive(false));
 
         var sign = main.signModal = Add<SignModal>("SignModal", canvas, false);
         sign.signText = Add<Text>("SignText", sign.transform);
-        Button(Ui("Close Sign", sign.transform), () => sign.gameObject.SetActive(false));
+        Button(Make("Close Sign", sign.transform), () => sign.gameObject.SetActive(false));
 
         var password = main.passwordModal = Add<PasswordModal>("PasswordModal", canvas, false);
         password.passwordInput = Add<InputField>("PasswordInput", password.transform);
         password.messageText = Add<Text>("PasswordMessage", password.transform);
-        Button(Ui("Password OK", password.transform), () => password.validatePassword(password.passwordInput.text));
-        Button(Ui("Password Cancel", password.transform), () => password.gameObject.SetActive(false));
+        Button(Make("Password OK", password.transform), () => password.validatePassword(password.passwordInput.text));
+        Button(Make("Password Cancel", password.transform), () => password.gameObject.SetActive(false));
 
         var treasure = main.treasureWindow = Add<TreasureWindow>("TreasureWindow", canvas);
         treasure.goldText = Add<Text>("TreasureGold", treasure.transform);
@@ -130,12 +131,12 @@ public static class ExplorationScene
             star.gameObject.AddComponent<Image>();
             treasure.starList.Add(star);
         }
-        Button(Ui("Treasure Continue", treasure.transform), main.exitDungeon);
+        Button(Make("Treasure Continue", treasure.transform), main.exitDungeon);
 
         var gameOver = Add<GameOverWindow>("GameOverWindow", canvas, false);
         gameOver.shade = Add<Image>("Shade", gameOver.transform);
-        gameOver.content = Ui("GameOverContent", gameOver.transform);
-        Button(Ui("Leave", gameOver.content.transform), main.exitDungeon);
+        gameOver.content = Make("GameOverContent", gameOver.transform);
+        Button(Make("Leave", gameOver.content.transform), main.exitDungeon);
         main.gameOverWindow = gameOver.gameObject;
     }
 
@@ -162,7 +163,7 @@ public static class ExplorationScene
 
     static GameObject Token(Transform map)
     {
-        GameObject go = Ui("CharToken", map);
+        GameObject go = Make("CharToken", map);
         go.AddComponent<Animator>();
         var token = go.AddComponent<CharToken>();
         token.charToken = Add<SpriteRenderer>("Face", go.transform);
@@ -186,7 +187,7 @@ public static class ExplorationScene
         menus.myTeamModal = Add<MyTeamModal>("MyTeamModal", menus.transform, false);
         menus.myTeamModal.teamText = Add<Text>("TeamText", menus.myTeamModal.transform);
         menus.rightMenu = Add<RightMenu>("RightMenu", menus.transform);
-        menus.rightMenu.characterInformationWindow = Ui("FighterDetail", menus.rightMenu.transform, false);
+        menus.rightMenu.characterInformationWindow = Make("FighterDetail", menus.rightMenu.transform, false);
         menus.bottomBar = Add<BottomBar>("BottomBar", menus.transform);
         menus.bottomBar.blueprintText = Add<Text>("Blueprints", menus.bottomBar.transform);
         Engine.RegisterPrefab("prefabs/menus/Menus", menus.gameObject);
@@ -197,8 +198,8 @@ public static class ExplorationScene
     {
         var confirm = Popup(name, canvas, "infoContainer").AddComponent<ConfirmDialog>();
         confirm.questionText = Add<Text>(name + "Text", confirm.transform);
-        Button(Ui(buttonPrefix + " Yes", confirm.transform), confirm.ok);
-        Button(Ui(buttonPrefix + " No", confirm.transform), confirm.cancel);
+        Button(Make(buttonPrefix + " Yes", confirm.transform), confirm.ok);
+        Button(Make(buttonPrefix + " No", confirm.transform), confirm.cancel);
         return confirm;
     }
 
@@ -212,28 +213,8 @@ public static class ExplorationScene
     // A focused window (tagged), hidden until shown.
     static GameObject Popup(string name, Transform parent, string tag)
     {
-        GameObject popup = Ui(name, parent, false);
+        GameObject popup = Make(name, parent, false);
         popup.tag = tag;
         return popup;
-    }
-
-    static GameObject Ui(string name, Transform parent, bool active = true)
-    {
-        GameObject go = Make(name, parent, active);
-        go.AddComponent<RectTransform>();
-        return go;
-    }
-
-    static GameObject Make(string name, Transform parent, bool active = true)
-    {
-        var go = new GameObject(name);
-        if (parent != null) go.transform.SetParent(parent, false);
-        go.SetActive(active);
-        return go;
-    }
-
-    static T Add<T>(string name, Transform parent, bool active = true) where T : Component
-    {
-        return Ui(name, parent, active).AddComponent<T>();
     }
 }

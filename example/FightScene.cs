@@ -9,6 +9,7 @@ using System.Linq;
 using LitJson;
 using UnityEngine;
 using UnityEngine.UI;
+using static Scenes;
 
 public static class FightScene
 {
@@ -23,7 +24,6 @@ public static class FightScene
 
         Make("Main Camera", null).AddComponent<Camera>().gameObject.tag = "MainCamera";
         Transform canvas = Make("Canvas", null).transform;
-        canvas.gameObject.AddComponent<RectTransform>().sizeDelta = new Vector2(1920f, 1080f);
         canvas.gameObject.AddComponent<Canvas>();
 
         var fight = Add<FightMain>("FightMain", null);
@@ -78,7 +78,6 @@ public static class FightScene
         spell.ico = Add<Image>(name + " Icon", spell.transform).gameObject;
         spell.ico.GetComponent<Image>().sprite = Resources.Load<Sprite>("sprites/spells/spell_" + spellId);
         spell.highlightImage = Make(name + " Highlight", spell.transform);
-        spell.highlightImage.AddComponent<RectTransform>();
         spell.circleBorder = Add<Image>(name + " Circle", spell.transform);
         spell.unhoverImage = Make(name + " Unhover", spell.transform);
         spell.disableImage = Make(name + " Disabled", spell.transform);
@@ -104,18 +103,5 @@ public static class FightScene
         icon.overTextDuration = Add<Text>(name + " Over Duration", icon.over.transform);
         icon.gameObject.SetActive(false);
         return icon;
-    }
-
-    static GameObject Make(string name, Transform parent, bool active = true)
-    {
-        var go = new GameObject(name);
-        if (parent != null) go.transform.SetParent(parent);
-        go.SetActive(active);
-        return go;
-    }
-
-    static T Add<T>(string name, Transform parent) where T : Component
-    {
-        return Make(name, parent).AddComponent<T>();
     }
 }

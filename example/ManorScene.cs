@@ -4,6 +4,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using static Scenes;
 
 public static class ManorScene
 {
@@ -35,20 +36,5 @@ public static class ManorScene
             level.enterButton.onClick.AddListener(level.validateAction);
         }
         return level;
-    }
-
-    // A UI object (with a RectTransform), active unless told otherwise.
-    public static GameObject Make(string name, Transform parent, bool active = true)
-    {
-        var go = new GameObject(name);
-        if (parent != null) go.transform.SetParent(parent);
-        go.AddComponent<RectTransform>();
-        go.SetActive(active);
-        return go;
-    }
-
-    public static T Add<T>(string name, Transform parent, bool active = true) where T : Component
-    {
-        return Make(name, parent, active).AddComponent<T>();
     }
 }

@@ -16,4 +16,20 @@ public static class Scenes
         // the infinite tower's scene holds no script of this project: it loads empty
         Engine.RegisterScene("InfiniteDungeonScene", () => { });
     }
+
+    // An object as a scene file holds it: under its parent at the parent's origin, with a
+    // RectTransform as UI objects have, active unless told otherwise.
+    public static GameObject Make(string name, Transform parent, bool active = true)
+    {
+        var go = new GameObject(name);
+        go.AddComponent<RectTransform>();
+        if (parent != null) go.transform.SetParent(parent, false);
+        go.SetActive(active);
+        return go;
+    }
+
+    public static T Add<T>(string name, Transform parent, bool active = true) where T : Component
+    {
+        return Make(name, parent, active).AddComponent<T>();
+    }
 }

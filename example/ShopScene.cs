@@ -6,6 +6,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using static Scenes;
 
 public static class ShopScene
 {
@@ -96,7 +97,6 @@ public static class ShopScene
     static GameObject Popup(string name, Transform parent)
     {
         GameObject popup = Make(name, parent, false);
-        popup.AddComponent<RectTransform>();
         popup.tag = "infoContainer";
         return popup;
     }
@@ -107,18 +107,5 @@ public static class ShopScene
         detail.detailText = detail.gameObject.AddComponent<Text>();
         detail.gameObject.SetActive(false);
         return detail;
-    }
-
-    static GameObject Make(string name, Transform parent, bool active = true)
-    {
-        var go = new GameObject(name);
-        if (parent != null) go.transform.SetParent(parent);
-        go.SetActive(active);
-        return go;
-    }
-
-    static T Add<T>(string name, Transform parent) where T : Component
-    {
-        return Make(name, parent).AddComponent<T>();
     }
 }

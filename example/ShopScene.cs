@@ -23,7 +23,6 @@ public static class ShopScene
         var shop = Make("ShopMain", canvas).AddComponent<ShopMain>();
         shop.gameObject.AddComponent<AudioSource>();
         shop.currentSelectedCursor = 1;
-        shop.details = Make("Details", canvas);
         shop.witchText = Add<I18NText>("WitchText", canvas);
         shop.witchText.gameObject.AddComponent<Text>();
         shop.witchText.key = "SHOP_WELCOME";

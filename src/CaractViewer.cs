@@ -1,6 +1,5 @@
 /*
- * A stat widget: the stat's icon and its value, with a plus sign for a bonus when asked. Hovering
- * it shows its hover panel, when it has one.
+ * A stat widget: the stat's icon and its value, with a plus sign for a bonus when asked.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -16,21 +15,5 @@ public class CaractViewer : ObjectInOverlay
         this.caractImage.sprite = Resources.Load<Sprite>("sprites/caracts/" + caract);
         this.valueText.text = (withSign && value > 0 ? "+" : "") + value + " " + Strings.Get(caract);
         this.hover = hover;
-    }
-
-    public override void OnMouseOver()
-    {
-        if (this.hover != null)
-        {
-            this.hover.SetActive(true);
-        }
-    }
-
-    public override void OnMouseExit()
-    {
-        if (this.hover != null)
-        {
-            this.hover.SetActive(false);
-        }
     }
 }

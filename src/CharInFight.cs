@@ -82,7 +82,7 @@ public class CharInFight : MonoBehaviour, IPointerDownHandler
 
 	public void showPotionsPanel()
 	{
-		UnityEngine.Debug.Log("potions panel shown for " + this.name);
+		Debug.Log("potions panel shown for " + this.name);
 		this.hideCharSpells();
 		FightModel.Instance.fightMain.potionsPanel.SetActive(true);
 	}

@@ -6,23 +6,27 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 
-public class ConfirmDialog : MonoBehaviour {
-	public Text questionText;
-	Action okAction;
+public class ConfirmDialog : MonoBehaviour
+{
+    public Text questionText;
+    Action okAction;
 
-	public void load(string key, Action onOk) {
-		Debug.Log("Confirm: " + Strings.Get(key));
-		questionText.text = Strings.Get(key);
-		okAction = onOk;
-		gameObject.SetActive(true);
-	}
+    public void load(string key, Action onOk)
+    {
+        Debug.Log("Confirm: " + Strings.Get(key));
+        questionText.text = Strings.Get(key);
+        okAction = onOk;
+        gameObject.SetActive(true);
+    }
 
-	public void ok() {
-		gameObject.SetActive(false);
-		okAction();
-	}
+    public void ok()
+    {
+        gameObject.SetActive(false);
+        okAction();
+    }
 
-	public void cancel() {
-		gameObject.SetActive(false);
-	}
+    public void cancel()
+    {
+        gameObject.SetActive(false);
+    }
 }

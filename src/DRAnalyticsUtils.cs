@@ -4,8 +4,10 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class DRAnalyticsUtils {
-	public static void SendAnalytics(string eventName, Dictionary<string, object> parameters) {
-		Debug.Log("Analytics: " + eventName + " (" + string.Join(", ", parameters) + ")");
-	}
+public class DRAnalyticsUtils
+{
+    public static void SendAnalytics(string eventName, Dictionary<string, object> parameters)
+    {
+        Debug.Log("Analytics: " + eventName + " (" + string.Join(", ", parameters) + ")");
+    }
 }

@@ -6,29 +6,33 @@
 using InControl;
 using UnityEngine;
 
-public class DRBindings : PlayerActionSet {
-	public PlayerAction A;
-	public PlayerAction B;
-	public PlayerAction leftBumper;
-	public PlayerAction rightBumper;
-	public PlayerAction rightTrigger;
-	public PlayerTwoAxisAction move;
+public class DRBindings : PlayerActionSet
+{
+    public PlayerAction A;
+    public PlayerAction B;
+    public PlayerAction leftBumper;
+    public PlayerAction rightBumper;
+    public PlayerAction rightTrigger;
+    public PlayerTwoAxisAction move;
 
-	public DRBindings() {
-		A = bind("A", KeyCode.Return, KeyCode.Space);
-		B = bind("B", KeyCode.Escape, KeyCode.Backspace);
-		leftBumper = bind("Left Bumper", KeyCode.Q);
-		rightBumper = bind("Right Bumper", KeyCode.E);
-		rightTrigger = bind("Right Trigger", KeyCode.C);
-		move = CreateTwoAxisPlayerAction(bind("Move Left", KeyCode.LeftArrow), bind("Move Right", KeyCode.RightArrow),
-			bind("Move Down", KeyCode.DownArrow), bind("Move Up", KeyCode.UpArrow));
-	}
+    public DRBindings()
+    {
+        A = bind("A", KeyCode.Return, KeyCode.Space);
+        B = bind("B", KeyCode.Escape, KeyCode.Backspace);
+        leftBumper = bind("Left Bumper", KeyCode.Q);
+        rightBumper = bind("Right Bumper", KeyCode.E);
+        rightTrigger = bind("Right Trigger", KeyCode.C);
+        move = CreateTwoAxisPlayerAction(bind("Move Left", KeyCode.LeftArrow), bind("Move Right", KeyCode.RightArrow),
+            bind("Move Down", KeyCode.DownArrow), bind("Move Up", KeyCode.UpArrow));
+    }
 
-	PlayerAction bind(string name, params KeyCode[] keys) {
-		PlayerAction action = CreatePlayerAction(name);
-		foreach (KeyCode key in keys) {
-			action.AddDefaultBinding(key);
-		}
-		return action;
-	}
+    PlayerAction bind(string name, params KeyCode[] keys)
+    {
+        PlayerAction action = CreatePlayerAction(name);
+        foreach (KeyCode key in keys)
+        {
+            action.AddDefaultBinding(key);
+        }
+        return action;
+    }
 }

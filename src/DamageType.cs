@@ -1,7 +1,8 @@
 /*
  * Kind of damage a spell deals and a skill counters.
  */
-public enum DamageType {
-	MAGICAL,
-	PHYSICAL,
+public enum DamageType
+{
+    MAGICAL,
+    PHYSICAL,
 }

@@ -4,74 +4,85 @@
  */
 using UnityEngine;
 
-public class DevUtils {
+public class DevUtils
+{
 #if F2P
-	public static bool IS_F2P = true;
+    public static bool IS_F2P = true;
 #else
-	public static bool IS_F2P = false;
+    public static bool IS_F2P = false;
 #endif
 #if DEMO
-	public static bool IS_DEMO = true;
+    public static bool IS_DEMO = true;
 #else
-	public static bool IS_DEMO = false;
+    public static bool IS_DEMO = false;
 #endif
 #if DEMO_EVENT
-	public static bool IS_DEMO_EVENT = true;
+    public static bool IS_DEMO_EVENT = true;
 #else
-	public static bool IS_DEMO_EVENT = false;
+    public static bool IS_DEMO_EVENT = false;
 #endif
 #if BETA
-	public static bool IS_BETA = true;
+    public static bool IS_BETA = true;
 #else
-	public static bool IS_BETA = false;
+    public static bool IS_BETA = false;
 #endif
 #if GAME_DEBUG
-	public static bool IS_DEBUG = true;
+    public static bool IS_DEBUG = true;
 #else
-	public static bool IS_DEBUG = false;
+    public static bool IS_DEBUG = false;
 #endif
 
-	// Demos and betas end after the first theme's quests; the event demo after the first quests.
-	public static int getQuestLimitForBuildType() {
-		return IS_DEMO_EVENT ? 3 : 10;
-	}
+    // Demos and betas end after the first theme's quests; the event demo after the first quests.
+    public static int getQuestLimitForBuildType()
+    {
+        return IS_DEMO_EVENT ? 1 : 2;
+    }
 
-	public static bool isAndroid() {
-		return Application.platform == RuntimePlatform.Android;
-	}
+    public static bool isAndroid()
+    {
+        return Application.platform == RuntimePlatform.Android;
+    }
 
-	public static bool isMobile() {
-		return isAndroid() || Application.platform == RuntimePlatform.IPhonePlayer;
-	}
+    public static bool isMobile()
+    {
+        return isAndroid() || Application.platform == RuntimePlatform.IPhonePlayer;
+    }
 
-	public static bool isConsole() {
-		return Application.platform == RuntimePlatform.PS4 || Application.platform == RuntimePlatform.XboxOne
-			|| Application.platform == RuntimePlatform.Switch;
-	}
+    public static bool isConsole()
+    {
+        return Application.platform == RuntimePlatform.PS4 || Application.platform == RuntimePlatform.XboxOne
+            || Application.platform == RuntimePlatform.Switch;
+    }
 
-	// No game pad is ever attached here.
-	public static bool hasAGamePad() {
-		return false;
-	}
+    // No game pad is ever attached here.
+    public static bool hasAGamePad()
+    {
+        return false;
+    }
 
-	// An Android build altered after it was made.
-	public static bool IsOnHackedAndroidVersion() {
-		return isAndroid() && !Application.genuine;
-	}
+    // An Android build altered after it was made.
+    public static bool IsOnHackedAndroidVersion()
+    {
+        return isAndroid() && !Application.genuine;
+    }
 
-	public static bool hasAnyHelpModalOpen() {
-		return RaycastDetector.isAnyHelpOpen();
-	}
+    public static bool hasAnyHelpModalOpen()
+    {
+        return RaycastDetector.isAnyHelpOpen();
+    }
 
-	// The feedback form is a web page opened outside the game, never a window of the game.
-	public static bool isFeedbackWindowOpen() {
-		return false;
-	}
+    // The feedback form is a web page opened outside the game, never a window of the game.
+    public static bool isFeedbackWindowOpen()
+    {
+        return false;
+    }
 
-	// The tooltips are the item details shown over the items.
-	public static void closeAllTooltips() {
-		foreach (ItemDetail tooltip in Object.FindObjectsOfType<ItemDetail>()) {
-			tooltip.gameObject.SetActive(false);
-		}
-	}
+    // The tooltips are the item details shown over the items.
+    public static void closeAllTooltips()
+    {
+        foreach (ItemDetail tooltip in Object.FindObjectsOfType<ItemDetail>())
+        {
+            tooltip.gameObject.SetActive(false);
+        }
+    }
 }

@@ -4,11 +4,13 @@
  */
 using System.Collections.Generic;
 
-public class Dialog {
-	public string id;
-	public List<string> lines = new List<string>();
+public class Dialog
+{
+    public string id;
+    public List<string> lines = new List<string>();
 
-	public string getDialogId() {
-		return id;
-	}
+    public string getDialogId()
+    {
+        return id;
+    }
 }

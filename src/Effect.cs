@@ -15,12 +15,7 @@ public class Effect
 
 	public string getDescriptionText(int effectLevel, bool withName)
 	{
-		string description = Strings.Get(this.name + "_DESC").Replace("%value", "" + (this.value * effectLevel));
-		if (withName)
-		{
-			description = Strings.Get(this.name) + ": " + description;
-		}
-		return description;
+		return Strings.Get(this.name + "_DESC").Replace("%value", "" + (this.value * effectLevel));
 	}
 
 	public string getShortDurationText(int effectLevel)

@@ -1,7 +1,7 @@
 /*
  * Controller of the equipment screen. It registers itself in PlayerModel, so the talent tree
  * reaches its TalentPanel and TalentLevelDetail, selects the first warrior of the team and shows
- * that warrior's name, class, stats and talent tree.
+ * that warrior's name, class and talent tree, and its stats line every frame.
  */
 using System.Linq;
 using UnityEngine;
@@ -23,10 +23,15 @@ public class EquipmentMain : MonoBehaviour
         this.refreshForSelectedWarrior();
     }
 
+    // The stats line follows the warrior every frame, as the talent slots do, so a reset shows too.
+    void LateUpdate()
+    {
+        this.statsText.text = string.Join("  ", typeof(ObjectWithCaract).GetProperties().Select(property => Strings.Get(property.Name) + " " + property.GetValue(selectedWarrior.stats)));
+    }
+
     public void refreshForSelectedWarrior()
     {
         this.warriorNameText.text = selectedWarrior.name + " (" + Strings.Get(selectedWarrior.getClasse().name) + ")";
-        this.statsText.text = string.Join("  ", typeof(ObjectWithCaract).GetProperties().Select(property => Strings.Get(property.Name) + " " + property.GetValue(selectedWarrior.stats)));
         this.talentPanel.loadTalentTree();
     }
 }

@@ -83,7 +83,7 @@ public class ExplorationMap : MonoBehaviour
         {
             PlayerModel.Instance.exploMain.characterToken.GetComponent<CharToken>().refreshArrows();
         }
-        Debug.Log("Map: current room " + getCurrentCell().room.coordsAsString() + ", " + DungeonModel.Instance.visitedRoomIndex.Count + " rooms visited");
+        Debug.Log("Map: current room " + getCurrentCell().room.coordsAsString() + ", " + DungeonModel.Instance.visitedRoomIndex.Count + " rooms visited, timer " + DungeonModel.Instance.timer);
     }
 
     public void tagAdjacenteCell(Cell cell)

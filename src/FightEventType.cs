@@ -6,5 +6,4 @@ public enum FightEventType
 {
 	NONE,
 	AMBUSH,
-	DARKNESS,
 }

@@ -37,7 +37,7 @@ public class FightMain : MonoBehaviour
 
 		CharInFight[] warriors = DungeonModel.Instance.team.warriorList.Select((warrior, i) => this.addFighter(warrior, "Warrior" + i, this.warriorsContainer)).ToArray();
 		CharInFight[] monsters = FightModel.Instance.monsterGroup.monsterList.Select((monster, i) => this.addFighter(monster, "Monster" + i, this.monstersContainer)).ToArray();
-		UnityEngine.Debug.Log("Fight starts: " + warriors.Length + " warrior(s) against " + monsters.Length + " monster(s)");
+		Debug.Log("Fight starts: " + warriors.Length + " warrior(s) against " + monsters.Length + " monster(s)");
 
 		this.giveTurnTo(warriors.First(fighter => fighter.warrior.life > 0));
 
@@ -71,19 +71,19 @@ public class FightMain : MonoBehaviour
 			}
 		}
 		this.supportSpellContainer.loadSupportSpellForCharInFight(fighter);
-		UnityEngine.Debug.Log(fighter.name + "'s turn");
+		Debug.Log(fighter.name + "'s turn");
 	}
 
 	private void dialogClosed()
 	{
 		this.fightDialogBoxRaycast.gameObject.SetActive(false);
-		UnityEngine.Debug.Log("fight dialog box closed");
+		Debug.Log("fight dialog box closed");
 	}
 
 	public void selectSpellForChar(Spell spell, CharInFight launcher)
 	{
 		this.selectedSpell = spell;
-		UnityEngine.Debug.Log(Strings.Get(spell.name) + " selected for " + launcher.name);
+		Debug.Log(Strings.Get(spell.name) + " selected for " + launcher.name);
 	}
 
 	public void unselectSpell()
@@ -102,7 +102,7 @@ public class FightMain : MonoBehaviour
 		launcherFighter.warrior.stamina -= this.selectedSpell.staminaCost;
 		launcherFighter.warrior.life -= this.selectedSpell.lifeCost;
 		target.warrior.life = Mathf.Max(0, target.warrior.life - this.selectedSpell.damage);
-		UnityEngine.Debug.Log(launcherFighter.name + " casts " + Strings.Get(this.selectedSpell.name) + " on " + target.name + ": life " + target.warrior.life);
+		Debug.Log(launcherFighter.name + " casts " + Strings.Get(this.selectedSpell.name) + " on " + target.name + ": life " + target.warrior.life);
 		if (this.selectedSpell.effectId != 0)
 		{
 			target.applyEffect(GameModel.Instance.effectList.ElementAt(this.selectedSpell.effectId));

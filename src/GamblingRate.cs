@@ -5,7 +5,6 @@
  */
 using System;
 using System.Collections.Generic;
-using UnityEngine;
 
 public class GamblingRate
 {
@@ -19,15 +18,10 @@ public class GamblingRate
     }
 
     /// <summary>
-    /// Themes without a table use the table of theme 1. Types with a rate of 0 are left out.
+    /// Types with a rate of 0 are left out.
     /// </summary>
     public static List<GamblingRate> getRatesFor(int[][][] tables, int priceCategory, int theme)
     {
-        if (theme < 1 || theme > tables.Length)
-        {
-            Debug.Log("theme " + theme + " has no gambling table, theme 1 used");
-            theme = 1;
-        }
         int[] rates = tables[theme - 1][priceCategory];
         List<GamblingRate> gamblingRates = new List<GamblingRate>();
         foreach (GamblingType type in Enum.GetValues(typeof(GamblingType)))

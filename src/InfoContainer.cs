@@ -5,29 +5,35 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public class InfoContainer : MonoBehaviour {
-	public const float DEFAULT_DURATION = 3f;
-	public Text infoText;
+public class InfoContainer : MonoBehaviour
+{
+    public const float DEFAULT_DURATION = 3f;
+    public Text infoText;
 
-	public void Start() {
-	}
+    public void Start()
+    {
+    }
 
-	public void Update() {
-	}
+    public void Update()
+    {
+    }
 
-	public void showInfo(string info) {
-		showInfoDuring(info, DEFAULT_DURATION);
-	}
+    public void showInfo(string info)
+    {
+        showInfoDuring(info, DEFAULT_DURATION);
+    }
 
-	public void showInfoDuring(string info, float delay) {
-		Debug.Log("Info: " + info);
-		infoText.text = info;
-		gameObject.SetActive(true);
-		CancelInvoke("hide");
-		Invoke("hide", delay);
-	}
+    public void showInfoDuring(string info, float delay)
+    {
+        Debug.Log("Info: " + info);
+        infoText.text = info;
+        gameObject.SetActive(true);
+        CancelInvoke("hide");
+        Invoke("hide", delay);
+    }
 
-	public void hide() {
-		gameObject.SetActive(false);
-	}
+    public void hide()
+    {
+        gameObject.SetActive(false);
+    }
 }

@@ -3,9 +3,11 @@
  */
 using UnityEngine;
 
-public class JSONLoader {
-	public static string OpenFile(string path) {
-		TextAsset file = Resources.Load<TextAsset>(path);
-		return file == null ? null : file.text;
-	}
+public class JSONLoader
+{
+    public static string OpenFile(string path)
+    {
+        TextAsset file = Resources.Load<TextAsset>(path);
+        return file == null ? null : file.text;
+    }
 }

@@ -1,30 +1,13 @@
 /*
- * Gamepad menu over the ButtonMenuSelectable elements below it: the move action steps
- * currentSelectedItem through them, and refreshSelectedElement marks the element at that index as
- * selected.
+ * Gamepad menu over the ButtonMenuSelectable elements below it: refreshSelectedElement marks the
+ * element at currentSelectedItem as selected; after the elements changed, a selection past the
+ * last one goes back to the first.
  */
 using UnityEngine;
 
 public class MenuWithSelectableElements : MonoBehaviour
 {
     public int currentSelectedItem;
-    int numberOfElements;
-
-    void Update()
-    {
-        if (!DevUtils.hasAGamePad())
-        {
-            return;
-        }
-
-        this.ReloadNumberOfElements();
-        var move = PlayerBindings.Instance.bindings.move;
-        int step = (move.Right.WasPressed || move.Down.WasPressed) ? 1 : (move.Left.WasPressed || move.Up.WasPressed) ? -1 : 0;
-        if (step != 0 && this.numberOfElements > 0)
-        {
-            this.currentSelectedItem = (this.currentSelectedItem + step + this.numberOfElements) % this.numberOfElements;
-        }
-    }
 
     public void refreshSelectedElement()
     {
@@ -37,6 +20,9 @@ public class MenuWithSelectableElements : MonoBehaviour
 
     public void ReloadNumberOfElements()
     {
-        this.numberOfElements = this.GetComponentsInChildren<ButtonMenuSelectable>().Length;
+        if (this.currentSelectedItem >= this.GetComponentsInChildren<ButtonMenuSelectable>().Length)
+        {
+            this.currentSelectedItem = 0;
+        }
     }
 }

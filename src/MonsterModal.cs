@@ -1,7 +1,7 @@
 /*
  * Modal of a monster group met in a room: loadUI shows the group's name and monsters and keeps the
  * group that the fight button (StartFight) will fight. An exploration skill that avoids the fight
- * hides it with its animation.
+ * hides it with its animation, which ends the meeting, so the map takes clicks again once walked in.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -34,5 +34,6 @@ public class MonsterModal : MonoBehaviour
     public void hideWithAnimation()
     {
         GetComponent<Animator>().SetTrigger("hide");
+        PlayerModel.Instance.exploMain.meetingTrapOrMonster = false;
     }
 }

@@ -3,25 +3,31 @@
  */
 using UnityEngine;
 
-public class MusicHelper {
-	private static MusicHelper instance;
-	public static MusicHelper Instance {
-		get {
-			if (instance == null) {
-				instance = new MusicHelper();
-			}
-			return instance;
-		}
-	}
+public class MusicHelper
+{
+    private static MusicHelper instance;
+    public static MusicHelper Instance
+    {
+        get
+        {
+            if (instance == null)
+            {
+                instance = new MusicHelper();
+            }
+            return instance;
+        }
+    }
 
-	public string currentPlaying = string.Empty;
+    public string currentPlaying = string.Empty;
 
-	public void playWithLoop(string musicName) {
-		currentPlaying = musicName;
-		Debug.Log("Music: " + musicName);
-	}
+    public void playWithLoop(string musicName)
+    {
+        currentPlaying = musicName;
+        Debug.Log("Music: " + musicName);
+    }
 
-	public void stop() {
-		currentPlaying = string.Empty;
-	}
+    public void stop()
+    {
+        currentPlaying = string.Empty;
+    }
 }

@@ -4,13 +4,16 @@
  */
 using UnityEngine;
 
-public class SceneWithBack : MonoBehaviour {
-	public const string BACK_SCENE = "CampaignScene";
-	public bool isBackEnabled = true;
+public class SceneWithBack : MonoBehaviour
+{
+    public const string BACK_SCENE = "CampaignScene";
+    public bool isBackEnabled = true;
 
-	public void LateUpdate() {
-		if (isBackEnabled && PlayerBindings.Instance.bindings.B.WasPressed && !RaycastDetector.isAnyPopupWithFocusOpened()) {
-			SceneTransition.LoadScene(BACK_SCENE);
-		}
-	}
+    public void LateUpdate()
+    {
+        if (isBackEnabled && PlayerBindings.Instance.bindings.B.WasPressed && !RaycastDetector.isAnyPopupWithFocusOpened())
+        {
+            SceneTransition.LoadScene(BACK_SCENE);
+        }
+    }
 }

@@ -4,14 +4,18 @@
  */
 using UnityEngine;
 
-public class SceneWithHelpWindow : SceneWithBack {
-	public void Update() {
-		if (!PlayerBindings.Instance.bindings.A.WasPressed) {
-			return;
-		}
-		foreach (GameObject helpWindow in GameObject.FindGameObjectsWithTag("helpWindow")) {
-			helpWindow.SetActive(false);
-			Debug.Log("Help window closed: " + helpWindow.name);
-		}
-	}
+public class SceneWithHelpWindow : SceneWithBack
+{
+    public void Update()
+    {
+        if (!PlayerBindings.Instance.bindings.A.WasPressed)
+        {
+            return;
+        }
+        foreach (GameObject helpWindow in GameObject.FindGameObjectsWithTag("helpWindow"))
+        {
+            helpWindow.SetActive(false);
+            Debug.Log("Help window closed: " + helpWindow.name);
+        }
+    }
 }

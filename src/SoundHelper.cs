@@ -4,21 +4,26 @@
  */
 using UnityEngine;
 
-public class SoundHelper {
-	private static SoundHelper instance;
-	public static SoundHelper Instance {
-		get {
-			if (instance == null) {
-				instance = new SoundHelper();
-			}
-			return instance;
-		}
-	}
+public class SoundHelper
+{
+    private static SoundHelper instance;
+    public static SoundHelper Instance
+    {
+        get
+        {
+            if (instance == null)
+            {
+                instance = new SoundHelper();
+            }
+            return instance;
+        }
+    }
 
-	public string currentPlaying = string.Empty;
+    public string currentPlaying = string.Empty;
 
-	public void play(string soundName) {
-		currentPlaying = soundName;
-		Debug.Log("Sound: " + soundName);
-	}
+    public void play(string soundName)
+    {
+        currentPlaying = soundName;
+        Debug.Log("Sound: " + soundName);
+    }
 }

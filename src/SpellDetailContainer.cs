@@ -1,6 +1,5 @@
 /*
  * Tooltip of a spell button: the spell's name, its damage, its costs and the effect it applies.
- * Loaded for a fighter, the costs show in red when the fighter can't pay them.
  */
 using System.Linq;
 using UnityEngine;
@@ -16,7 +15,6 @@ public class SpellDetailContainer : MonoBehaviour
 	public void LoadSpell(Spell spell, CharInFight launcher)
 	{
 		this.LoadSpell(spell, launcher.warrior);
-		this.spellCost.color = launcher.getMessageErrorNotEnoughResources(spell) == null ? Color.white : Color.red;
 	}
 
 	public void LoadSpell(Spell spell, Warrior warrior)

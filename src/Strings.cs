@@ -4,14 +4,17 @@
  */
 using System.Collections.Generic;
 
-public class Strings {
-	static Dictionary<string, string> texts;
+public class Strings
+{
+    static Dictionary<string, string> texts;
 
-	public static string Get(string key) {
-		if (texts == null) {
-			texts = LitJson.JsonMapper.ToObject<Dictionary<string, string>>(JSONLoader.OpenFile("jsons/strings"));
-		}
-		string text;
-		return key != null && texts.TryGetValue(key, out text) ? text : key;
-	}
+    public static string Get(string key)
+    {
+        if (texts == null)
+        {
+            texts = LitJson.JsonMapper.ToObject<Dictionary<string, string>>(JSONLoader.OpenFile("jsons/strings"));
+        }
+        string text;
+        return key != null && texts.TryGetValue(key, out text) ? text : key;
+    }
 }

@@ -3,6 +3,7 @@
  */
 using System.Collections.Generic;
 
-public class Team {
-	public List<Warrior> warriorList = new List<Warrior>();
+public class Team
+{
+    public List<Warrior> warriorList = new List<Warrior>();
 }

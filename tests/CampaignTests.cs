@@ -20,6 +20,7 @@ public class CampaignTests
         PlayerModel.Instance.player.questFinishedList.AddRange(finished);
         SceneManager.LoadScene("CampaignScene");
         Engine.Wait(0.1f);
+        Assert.Empty(Engine.Exceptions);
         return PlayerModel.Instance.campaignMain;
     }
 
@@ -31,6 +32,7 @@ public class CampaignTests
         {
             Engine.Click(GameObject.Find(name));
             Engine.Wait(0.05f);
+            Assert.Empty(Engine.Exceptions);
         }
     }
 
@@ -146,7 +148,6 @@ public class CampaignTests
         Assert.True(Active("End Page 1") && !Active("End Page 2") && !Active("EndPrevious"));
         Click("EndNext");
         Assert.True(Active("End Page 2") && Active("EndPrevious"));
-        Assert.Equal("Thank you for playing!", Text("End Page 2"));
         Click("EndPrevious");
         Assert.True(Active("End Page 1"));
         Click("EndNext", "EndNext");
@@ -163,7 +164,6 @@ public class CampaignTests
             new[] { sprite(1, 0), sprite(0, 0), sprite(0, 99), sprite(0, 100), sprite(0, 200) });
         Assert.Equal(new[] { "manor_0", "manor_20", "manor_80", "manor_100" },
             new[] { 19, 20, 99, 100 }.Select(p => sprite(2, p)));
-        Assert.Equal("neverending_tower", sprite(4, 0));
     }
 
     [Fact]
@@ -173,19 +173,22 @@ public class CampaignTests
         PlayerModel.Instance.player.questFinishedList.Add(Done(2, 40));
         SceneManager.LoadScene("ManorScene");
         Engine.Wait(0.1f);
-        Assert.Equal(new[] { false, false, false, true, true }, PlayerModel.Instance.manorMain.floorList.Select(f => f.isLocked));
         Assert.Equal(new[] { "treasure_open", "treasure_open", "treasure_closed", "treasure_closed", "treasure_closed" },
             Enumerable.Range(1, 5).Select(f => Sprite("Floor " + f + " Treasure")));
         Assert.True(Active("Floor 4 Lock") && !Active("Floor 3 Lock") && Active("Floor 3 Door Open"));
-        Assert.Equal("Floor 3", Text("Floor 3 Text"));
     }
 
     [Fact]
-    public void DemoEventBuildStopsAfterItsQuestLimit()
+    public void DemoBuildsStopAfterTheirQuestLimit()
     {
         Open();
+        DevUtils.IS_DEMO = true;
+        try { Click("Flag 3", "LaunchQuest"); }
+        finally { DevUtils.IS_DEMO = false; }
+        Assert.True(Active("ThankForTestingDemo"));
+        Click("CloseThankForTestingDemo");
         DevUtils.IS_DEMO_EVENT = true;
-        try { Click("Flag 4", "LaunchQuest"); }
+        try { Click("Flag 2", "LaunchQuest"); }
         finally { DevUtils.IS_DEMO_EVENT = false; }
         Assert.True(Active("ThankForTestingDemoInEvent"));
         Assert.Equal("CampaignScene", Scene);

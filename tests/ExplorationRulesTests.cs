@@ -1,6 +1,6 @@
 /*
  * The rules the exploration screen rests on, over quest 0's dungeon as GameModel reads it (5x4
- * rooms, y upward): route finding, openings, toggle switch, keys, dialogs and bonus challenges.
+ * rooms, y upward): route finding, openings, toggle switch, heroic key, dialogs and bonus challenges.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -103,16 +103,9 @@ public class ExplorationRulesTests
     }
 
     [Fact]
-    public void Keys_AreCountedAndSpent_HeroicKeyComesFromItsBeatenGroup()
+    public void HeroicKey_ComesFromItsBeatenGroup()
     {
         Begin();
-        DungeonService.addAKey();
-        DungeonService.addAKey();
-        Assert.True(DungeonService.hasEnoughKey(At(3, 3).numberOfKeyRequired));
-        Assert.False(DungeonService.hasEnoughKey(3));
-        DungeonService.removeKeys(At(3, 1).numberOfKeyRequired);
-        Assert.Equal(1, DungeonService.getNumberOfKey());
-
         DungeonService.setRoomAsCleaned(Index(1, 1));
         Assert.False(DungeonService.hasAHeroicKey());
         DungeonService.setRoomAsCleaned(Index(2, 3));

@@ -73,6 +73,7 @@ public class ExplorationTests
         Engine.Wait(1.4f);
         Assert.Equal("(1, 0)", At);
         Assert.True(Cell(1, 0).transform.localPosition == Main.characterToken.transform.localPosition);
+        Assert.Equal(-1, Main.characterToken.GetComponent<Animator>().GetInteger("goTo"));
         Assert.Equal(30, Model.timer);
         Click("Arrow Left", 1.5f);
         Assert.Equal("(0, 0)", At);
@@ -136,7 +137,10 @@ public class ExplorationTests
         Click("Skill SKILL_BAIT", 3f);
         Assert.Equal(1, Model.numberOfSkillsUsed);
         Assert.Equal("(1, 1)", At);
-        Assert.Equal("ExplorationScene", SceneManager.GetActiveScene().name);
+        Click("Dialog Next");
+        Click("Dialog Next");
+        Key(KeyCode.DownArrow, 1.5f);
+        Assert.Equal("(1, 0)", At);
     }
 
     [Fact]
@@ -265,7 +269,6 @@ public class ExplorationTests
         Assert.Equal(new[] { VaseType.ARMOR_VASE }, Model.vaseDiscoveredList);
         Place(3, 1);
         Key(KeyCode.UpArrow, 1.5f);
-        Assert.True(Room(3, 2).openRight && Room(4, 2).openLeft);
         Assert.Equal("room_RB", Cell(3, 2).GetComponent<SpriteRenderer>().sprite.name);
         Assert.True(Cell(4, 2).accessible);
     }

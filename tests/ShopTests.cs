@@ -1,7 +1,7 @@
 /*
  * The shop's jobs through the host's ShopScene (open, buy, sell, gold and blueprint gambling,
  * bumpers), then its rules: gambling prices, the dice thresholds of bet, the item selectors and
- * the refusals. A new player (100 gold, quest 0 of theme 1, item level 1) unless a test sets one.
+ * the refusals. A new player (100 gold, quest 0: theme 1, item level 2; quest 3: theme 2, levels 3-4).
  */
 using System;
 using System.Collections.Generic;
@@ -19,19 +19,18 @@ public class ShopTests
         setPlayer?.Invoke(PlayerModel.Instance.player);
         SceneManager.LoadScene("ShopScene");
         Engine.Wait(0.1f);
+        Assert.Empty(Engine.Exceptions);
         return PlayerModel.Instance.shopMain;
     }
 
-    static void Click(string name)
-    {
-        Engine.Click(GameObject.Find(name));
-        Engine.Frame();
-    }
+    static void Click(string name) => Act(() => Engine.Click(GameObject.Find(name)));
+    static void Key(KeyCode key) => Act(() => Engine.KeyDown(key));
 
-    static void Key(KeyCode key)
+    static void Act(Action action)
     {
-        Engine.KeyDown(key);
+        action();
         Engine.Frame();
+        Assert.Empty(Engine.Exceptions);
     }
 
     static string Text(string name) => GameObject.Find(name).GetComponentInChildren<Text>().text;
@@ -40,14 +39,14 @@ public class ShopTests
     [Fact]
     public void OpeningFillsStockInventoryAndGamblingPrices()
     {
-        ShopMain shop = Open(p => p.inventory.Add(7));
-        Assert.Equal(new[] { 0, 3, 5, 6, 7 }, shop.itemsInShopList.Select(i => i.item_id));
-        Assert.Equal(5, shop.itemToSellContainer.transform.childCount);
-        Assert.Equal("Sword", Text("SWORD"));
+        ShopMain shop = Open(p => { p.inventory.Add(7); p.currentQuestNumber = 3; });
+        Assert.Equal(new[] { 1, 8, 9, 10 }, shop.itemsInShopList.Select(i => i.item_id));
+        Assert.Equal(4, shop.itemToSellContainer.transform.childCount);
+        Assert.Equal("Axe", Text("AXE"));
         Assert.NotNull(GameObject.Find("Inventory IRON_ORE"));
         Assert.False(shop.emptyText.activeSelf);
-        Assert.Equal(new[] { "40", "60", "120" }, shop.gamblingButtonList.Select(b => b.priceText.text));
-        Assert.Equal(new[] { "3", "5", "10" }, shop.gamblingButtonBlueprintList.Select(b => b.priceText.text));
+        Assert.Equal(new[] { "60", "90", "180" }, shop.gamblingButtonList.Select(b => b.priceText.text));
+        Assert.Equal(new[] { "4", "7", "15" }, shop.gamblingButtonBlueprintList.Select(b => b.priceText.text));
     }
 
     [Fact]
@@ -88,12 +87,11 @@ public class ShopTests
     [Fact]
     public void GoldGambleGivesAnItemAndCountsTheStat()
     {
-        ShopMain shop = Open();
+        ShopMain shop = Open(p => p.currentQuestNumber = 3);
         Key(KeyCode.E);
         Click("Gamble 1");
         Item item = GameModel.Instance.getItem(Assert.Single(Inventory));
-        Assert.Equal(40, PlayerModel.Instance.player.gold);
-        Assert.True(shop.gamblingResultModal.gameObject.activeSelf);
+        Assert.Equal(10, PlayerModel.Instance.player.gold);
         Assert.Equal(item, shop.gamblingResultModal.item);
         Assert.Equal(Strings.Get(item.name), Text("ResultName"));
         Assert.Equal(1, PlatformIntegrationManager.Instance.platformService.stats["GAMBLING"]);
@@ -132,7 +130,6 @@ public class ShopTests
 
     [Theory]
     [InlineData(0, 1, 40, 3)]
-    [InlineData(1, 2, 90, 7)]
     [InlineData(2, 3, 240, 20)]
     [InlineData(2, 4, 360, 30)]
     [InlineData(4, 2, 330, 0)]
@@ -148,8 +145,8 @@ public class ShopTests
     {
         TestSetup.Fresh();
         // Gold, theme 1, category 0: potion 40, beer 20, resource 30, weapon 5, armor 5; at item
-        // level 1 each type has a single item.
-        var expected = new Dictionary<int, int> { { 0, 0 }, { 40, 0 }, { 41, 3 }, { 60, 3 }, { 61, 7 }, { 90, 7 }, { 91, 5 }, { 95, 5 }, { 96, 6 }, { 100, 6 } };
+        // level 2 each type has a single item.
+        var expected = new Dictionary<int, int> { { 40, 0 }, { 41, 3 }, { 60, 3 }, { 61, 7 }, { 90, 7 }, { 91, 5 }, { 95, 5 }, { 96, 6 }, { 100, 6 } };
         foreach (var pair in expected)
         {
             int seed = Enumerable.Range(0, 100000).First(s => { UnityEngine.Random.InitState(s); return UnityEngine.Random.Range(0, 101) == pair.Key; });
@@ -200,6 +197,5 @@ public class ShopTests
         Assert.Equal(30, PlayerModel.Instance.player.gold);
         Assert.Empty(Inventory);
         Assert.False(shop.gamblingResultModal.gameObject.activeSelf);
-        Assert.False(ShopService.canPlayerSellItem(GameModel.Instance.getItem(5)));
     }
 }

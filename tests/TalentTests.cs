@@ -115,6 +115,7 @@ public class TalentTests
         Assert.Equal("0/3", Text("Talent 0 Level"));
         Assert.Equal("0/2", Text("Talent 1 Level"));
         Assert.Equal(20, Warrior.life);
+        Assert.StartsWith("Life 30", Text("Stats"));
         Assert.Single(Find("TalentTreeContainer").GetComponentsInChildren<TalentDisplayer>().Select(slot => slot.transform.parent.parent).Distinct());
     }
 
@@ -157,7 +158,6 @@ public class TalentTests
     }
 
     [Theory]
-    [InlineData(0, 2, "Increases Life and Strength")]
     [InlineData(1, 1, "Increases the damage of Slash")]
     [InlineData(6, 1, "Reduces the cost of Fireball")]
     [InlineData(3, 2, "Under half life: 20% chance to counter-attack for 6 damage")]

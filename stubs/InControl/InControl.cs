@@ -14,10 +14,6 @@ namespace InControl
     {
         readonly List<KeyCode> keys = new List<KeyCode>();
 
-        public PlayerAction(string name) { Name = name; }
-
-        public string Name { get; }
-
         public void AddDefaultBinding(KeyCode key) { keys.Add(key); }
 
         public override bool WasPressed
@@ -52,7 +48,7 @@ namespace InControl
 
     public abstract class PlayerActionSet
     {
-        protected PlayerAction CreatePlayerAction(string name) => new PlayerAction(name);
+        protected PlayerAction CreatePlayerAction(string name) => new PlayerAction();
 
         protected PlayerTwoAxisAction CreateTwoAxisPlayerAction(PlayerAction negativeX, PlayerAction positiveX, PlayerAction negativeY, PlayerAction positiveY)
         {

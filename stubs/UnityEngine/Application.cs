@@ -1,5 +1,5 @@
-// Stand-in for Unity's UnityEngine static services: Application, Debug, Input, KeyCode, Time and the
-// script attributes (the engine is not rebuilt; the host sets the input).
+// Stand-in for Unity's UnityEngine static services: Application, Debug, Time, Screen, Input, KeyCode and
+// the ExecuteInEditMode attribute (the engine is not rebuilt; the host sets the input).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -8,18 +8,12 @@ namespace UnityEngine
 {
     public enum RuntimePlatform
     {
-        WindowsPlayer,
-        OSXPlayer,
         LinuxPlayer,
-        WindowsEditor,
-        OSXEditor,
-        LinuxEditor,
         Android,
         IPhonePlayer,
         PS4,
         XboxOne,
-        Switch,
-        WebGLPlayer
+        Switch
     }
 
     public static class Application
@@ -43,26 +37,17 @@ namespace UnityEngine
         }
 
         public static void OpenURL(string url) { Console.Out.WriteLine("OpenURL: " + url); }
-
-        public static void Quit()
-        {
-            Console.Out.WriteLine("Application.Quit");
-            Engine.Quit();
-        }
     }
 
     public static class Debug
     {
         public static void Log(object message) { Console.Out.WriteLine(message); }
-        public static void LogWarning(object message) { Console.Out.WriteLine("WARNING: " + message); }
         public static void LogError(object message) { Console.Out.WriteLine("ERROR: " + message); }
     }
 
     public static class Time
     {
-        public static float timeScale = 1f;
-        public static float deltaTime => timeScale / 60f;
-        public static float time => (float)Engine.now;
+        public static float deltaTime => 1f / 60f;
     }
 
     // A 1920x1080 screen, the size the game's UI is laid out for.
@@ -72,17 +57,15 @@ namespace UnityEngine
         public static int height => 1080;
     }
 
-    // Keys and buttons are down for one frame, as the host sets them through Engine.
+    // Keys are down for one frame, as the host sets them through Engine.
     public static class Input
     {
         internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
-        internal static readonly HashSet<int> buttonsDown = new HashSet<int>();
 
         public static Vector3 mousePosition { get; internal set; }
 
         public static bool GetKey(KeyCode key) => keysDown.Contains(key);
         public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
-        public static bool GetMouseButtonDown(int button) => buttonsDown.Contains(button);
     }
 
     public enum KeyCode
@@ -110,25 +93,4 @@ namespace UnityEngine
 
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class ExecuteInEditMode : Attribute { }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute { }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class HideInInspector : Attribute { }
-
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public sealed class HeaderAttribute : Attribute
-    {
-        public readonly string header;
-        public HeaderAttribute(string header) { this.header = header; }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class RangeAttribute : Attribute
-    {
-        public readonly float min;
-        public readonly float max;
-        public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
-    }
 }

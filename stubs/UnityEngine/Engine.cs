@@ -43,8 +43,6 @@ namespace UnityEngine
 
         public static bool QuitRequested => quitting;
 
-        public static Vector3 MousePosition { get => Input.mousePosition; set => Input.mousePosition = value; }
-
         public static void RegisterScene(string name, Action setup) { scenes[name] = setup; }
 
         // The object stops being a scene object: an asset that Resources.Load(path) returns.
@@ -58,7 +56,6 @@ namespace UnityEngine
         internal static GameObject Prefab(string path) => prefabs.TryGetValue(path, out GameObject go) ? go : null;
 
         public static void KeyDown(KeyCode key) { Input.keysDown.Add(key); }
-        public static void MouseButtonDown(int button) { Input.buttonsDown.Add(button); }
 
         // One frame: Start (once), Update, due Invoke calls and coroutines, LateUpdate, then Destroy.
         public static void Frame()
@@ -69,12 +66,7 @@ namespace UnityEngine
                 frameCount++;
                 now += Time.deltaTime;
                 List<MonoBehaviour> behaviours = Behaviours();
-                foreach (MonoBehaviour b in behaviours)
-                    if (Runs(b) && !b.started)
-                    {
-                        b.started = true;
-                        SendEngineMessage(b, "Start");
-                    }
+                StartNew(behaviours);
                 foreach (MonoBehaviour b in behaviours)
                     if (Runs(b) && b.started) SendEngineMessage(b, "Update");
                 RunInvocations();
@@ -86,7 +78,6 @@ namespace UnityEngine
             finally
             {
                 Input.keysDown.Clear();
-                Input.buttonsDown.Clear();
                 inFrame = false;
             }
             if (pendingScene != null)
@@ -97,6 +88,17 @@ namespace UnityEngine
             }
         }
 
+        // Start, once, for the behaviours given that have not started yet.
+        static void StartNew(List<MonoBehaviour> behaviours)
+        {
+            foreach (MonoBehaviour b in behaviours)
+                if (Runs(b) && !b.started)
+                {
+                    b.started = true;
+                    SendEngineMessage(b, "Start");
+                }
+        }
+
         // Runs frames for the given time, at least one.
         public static void Wait(float seconds)
         {
@@ -105,20 +107,22 @@ namespace UnityEngine
         }
 
         // Mouse down and up on the object: OnMouseDown/OnMouseUp, pointer handlers, then the Button's
-        // onClick. Runs no frame; a scene load it asks for happens at the end of the next frame.
+        // onClick. Runs no frame (but, as in Unity, behaviours not started yet, e.g. of a scene just
+        // loaded, start first: an object they hide gets no click); a scene load it asks for happens
+        // at the end of the next frame.
         public static void Click(GameObject target)
         {
             var data = new PointerEventData { position = Input.mousePosition };
-            Component[] components = target.components.ToArray();
             inFrame = true;
             try
             {
+                StartNew(Behaviours());
+                if (!target.activeInHierarchy) return;
+                Component[] components = target.components.ToArray();
                 foreach (Component c in components) SendEngineMessage(c, "OnMouseDown");
                 foreach (Component c in components) SendEngineMessage(c, "OnMouseUp");
                 foreach (Component c in components)
                     if (c is IPointerDownHandler h) Safe(() => h.OnPointerDown(data));
-                foreach (Component c in components)
-                    if (c is IPointerUpHandler h) Safe(() => h.OnPointerUp(data));
                 foreach (Component c in components)
                     if (c is IPointerClickHandler h) Safe(() => h.OnPointerClick(data));
                 UI.Button button = target.GetComponent<UI.Button>();
@@ -140,7 +144,6 @@ namespace UnityEngine
             now = 0;
             frameCount = 0;
             Input.keysDown.Clear();
-            Input.buttonsDown.Clear();
             Input.mousePosition = Vector3.zero;
             Exceptions.Clear();
         }
@@ -278,11 +281,6 @@ namespace UnityEngine
         internal static void CancelInvoke(MonoBehaviour target, string methodName)
         {
             invocations.RemoveAll(i => i.target == target && (methodName == null || i.methodName == methodName));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour target, string methodName)
-        {
-            return invocations.Exists(i => i.target == target && (methodName == null || i.methodName == methodName));
         }
 
         // Due Invoke calls, in the order they fall due. As in Unity, they also reach inactive objects.

@@ -29,16 +29,6 @@ namespace UnityEngine
         public override string ToString() => name + " (" + GetType().Name + ")";
 
         public static void Destroy(Object obj) { Engine.ScheduleDestroy(obj, 0f); }
-        public static void Destroy(Object obj, float t) { Engine.ScheduleDestroy(obj, t); }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            foreach (GameObject go in Engine.SceneObjects())
-                if (go.activeInHierarchy)
-                    foreach (Component c in go.components)
-                        if (c is T t && (!(c is Behaviour b) || b.enabled)) return t;
-            return null;
-        }
 
         public static T[] FindObjectsOfType<T>(bool includeInactive = false) where T : Object
         {

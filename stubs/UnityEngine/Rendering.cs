@@ -1,13 +1,12 @@
 // Stand-in for Unity's rendering, audio, animation and physics components: they hold the values the
-// scripts set and draw, play or collide with nothing (the engine is not rebuilt).
+// scripts set (the Animator its last trigger and its integers) and draw, play or collide with
+// nothing (the engine is not rebuilt).
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public class Renderer : Component
     {
-        public bool enabled = true;
-        public int sortingOrder;
     }
 
     public class SpriteRenderer : Renderer
@@ -16,44 +15,28 @@ namespace UnityEngine
         public Color color = Color.white;
     }
 
-    // Remembers what the scripts asked for: every trigger (in order), integers, booleans, played states.
+    // SetInteger keeps nothing: no caller reads an integer back.
     public class Animator : Behaviour
     {
         public RuntimeAnimatorController runtimeAnimatorController;
-        public readonly List<string> triggers = new List<string>();
         public string lastTrigger;
-        public string lastPlayed;
-        readonly Dictionary<string, int> integers = new Dictionary<string, int>();
-        readonly Dictionary<string, bool> booleans = new Dictionary<string, bool>();
 
-        public void SetTrigger(string name)
-        {
-            triggers.Add(name);
-            lastTrigger = name;
-        }
+        public void SetTrigger(string name) { lastTrigger = name; }
+
+        private readonly Dictionary<string, int> integers = new Dictionary<string, int>();
 
         public void SetInteger(string name, int value) { integers[name] = value; }
-        public int GetInteger(string name) => integers.TryGetValue(name, out int v) ? v : 0;
-        public void SetBool(string name, bool value) { booleans[name] = value; }
-        public bool GetBool(string name) => booleans.TryGetValue(name, out bool v) && v;
-        public void Play(string stateName) { lastPlayed = stateName; }
+
+        public int GetInteger(string name) { return integers.TryGetValue(name, out int value) ? value : 0; }
     }
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
-        public bool loop;
-        public float volume = 1f;
-        public bool isPlaying { get; private set; }
-
-        public void Play() { isPlaying = clip != null; }
-        public void Stop() { isPlaying = false; }
     }
 
     public class Canvas : Behaviour
     {
         public Camera worldCamera;
-        public int sortingOrder;
     }
 
     public class Camera : Behaviour
@@ -77,24 +60,16 @@ namespace UnityEngine
             }
         }
 
-        public Ray ScreenPointToRay(Vector3 position) => new Ray(new Vector3(position.x, position.y, transform.position.z), Vector3.forward);
+        // Rays hit nothing (see Physics), so the ray carries no data.
+        public Ray ScreenPointToRay(Vector3 position) => new Ray();
     }
 
     public class Collider : Component
-    {
-        public bool enabled = true;
-    }
-
-    public class BoxCollider2D : Behaviour
     {
     }
 
     public struct Ray
     {
-        public Vector3 origin;
-        public Vector3 direction;
-
-        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
     }
 
     public struct RaycastHit

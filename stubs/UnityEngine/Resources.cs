@@ -1,7 +1,7 @@
-// Stand-in for Unity's UnityEngine.Resources and the assets it loads: Sprite, TextAsset, AudioClip,
-// RuntimeAnimatorController. Art and sound are not shipped: those load as blank placeholders named
-// after the path; text assets are read from Resources/<path>.json in the output folder (the engine is
-// not rebuilt).
+// Stand-in for Unity's UnityEngine.Resources and the assets it loads: Sprite, TextAsset,
+// RuntimeAnimatorController. Art is not shipped: sprites and controllers load as blank placeholders
+// named after the path; text assets are read from Resources/<path>.json in the output folder (the
+// engine is not rebuilt).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -17,10 +17,6 @@ namespace UnityEngine
         public TextAsset(string text) { this.text = text; }
 
         public string text { get; }
-    }
-
-    public class AudioClip : Object
-    {
     }
 
     public class RuntimeAnimatorController : Object
@@ -42,7 +38,7 @@ namespace UnityEngine
         {
             if (path == null) return null;
             Type type = typeof(T);
-            if (type == typeof(Sprite) || type == typeof(AudioClip) || type == typeof(RuntimeAnimatorController))
+            if (type == typeof(Sprite) || type == typeof(RuntimeAnimatorController))
                 return Placeholder<T>(path);
             if (type == typeof(TextAsset)) return LoadText(path) as T;
             if (type == typeof(GameObject)) return Engine.Prefab(path) as T;

@@ -92,9 +92,7 @@ public static class CampaignScene
         window.thankForTestingDemo = Make("ThankForTestingDemo", w, false);
         Add<Button>("CloseThankForTestingDemo", window.thankForTestingDemo.transform).onClick.AddListener(window.closeThankForTestingDemo);
         window.thankForTestingDemoInEvent = Make("ThankForTestingDemoInEvent", w, false);
-        window.infoContainer = Add<InfoContainer>("InfoContainer", canvas, false);
-        window.infoContainer.tag = "infoContainer";
-        window.infoContainer.infoText = Add<Text>("InfoText", window.infoContainer.transform);
+        window.infoContainer = Info(canvas);
 
         main.dialogModal = Make("DialogModal", canvas, false);
         var dialogModal = main.dialogModal.AddComponent<DialogModal>();

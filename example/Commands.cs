@@ -79,8 +79,7 @@ public static class Commands
                 // a pointer handler (OnBeginDrag, OnDrag, OnEndDrag...) gets an event at the mouse position
                 if (parameters.Length > args.Length) values[args.Length] = new PointerEventData { position = Input.mousePosition };
                 called = true;
-                try { method.Invoke(c, values); }
-                catch (TargetInvocationException e) when (e.InnerException != null) { Report(e.InnerException); }
+                Engine.Safe(() => Engine.Call(method, c, values));
             }
             if (!called) throw new ArgumentException(target.name + " has no method " + methodName + " taking " + args.Length + " argument(s)");
             return;
@@ -105,12 +104,6 @@ public static class Commands
         if (type == typeof(bool)) return bool.Parse(arg);
         if (type.IsEnum) return Enum.Parse(type, arg, true);
         throw new ArgumentException("cannot pass '" + arg + "' as " + type.Name);
-    }
-
-    static void Report(Exception e)
-    {
-        string stack = (e.StackTrace ?? "").Split('\n')[0].Trim();
-        Console.Out.WriteLine("ERROR: " + e.GetType().Name + ": " + e.Message + " " + stack);
     }
 
     static void Show(string name)

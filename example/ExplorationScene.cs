@@ -75,8 +75,7 @@ public static class ExplorationScene
         main.helpWindowEquipment = Popup("HelpWindowEquipment", canvas, "helpWindow");
         main.helpWindowLevelUp = Popup("HelpWindowLevelUp", canvas, "helpWindow");
 
-        var info = main.infoContainer = Popup("InfoContainer", canvas, "infoContainer").AddComponent<InfoContainer>();
-        info.infoText = Add<Text>("InfoText", info.transform);
+        main.infoContainer = Info(canvas);
         main.confirmDialog = Confirm("ConfirmDialog", "Confirm", canvas);
         main.confirmOpenTreasureDialog = Confirm("ConfirmOpenTreasure", "Treasure", canvas);
 
@@ -208,13 +207,5 @@ public static class ExplorationScene
         var button = go.AddComponent<Button>();
         button.onClick.AddListener(onClick);
         return button;
-    }
-
-    // A focused window (tagged), hidden until shown.
-    static GameObject Popup(string name, Transform parent, string tag)
-    {
-        GameObject popup = Make(name, parent, false);
-        popup.tag = tag;
-        return popup;
     }
 }

@@ -1,4 +1,4 @@
-// The fight: Main Camera, Canvas (1920x1080), the controller FightMain with its fighter prefab
+// The fight: Main Camera, Canvas, the controller FightMain with its fighter prefab
 // (prefabs/fight/Fighter: life text, spell icon animator, effect and resistance icons, effect
 // animation with its sub-effect), the containers its fighters go in ("Warrior0", "Monster0"...),
 // the spell bar ("Spell0".."Spell3"), the support spells ("Defend", "DrinkPotion"), the potions
@@ -44,10 +44,7 @@ public static class FightScene
         banner.eventDescription = Add<Text>("EventDescription", banner.transform);
         banner.gameObject.SetActive(false);
 
-        var info = fight.infoContainer = Add<InfoContainer>("InfoContainer", canvas);
-        info.infoText = Add<Text>("InfoText", info.transform);
-        info.gameObject.tag = "infoContainer";
-        info.gameObject.SetActive(false);
+        fight.infoContainer = Info(canvas);
 
         var dialog = fight.fightDialogBox = Add<FightDialogBox>("FightDialogBox", canvas);
         dialog.dialogText = Add<Text>("DialogText", dialog.transform);

@@ -12,7 +12,7 @@ public static class Program
         SceneManager.LoadScene(args.Length > 0 ? args[0] : "CampaignScene");
         Engine.Frame();
         string line;
-        while (!Engine.QuitRequested && (line = Console.In.ReadLine()) != null)
+        while ((line = Console.In.ReadLine()) != null)
             Commands.Run(line);
         Engine.Quit();
     }

@@ -1,5 +1,6 @@
 // The scene set-ups: what each scene file would hold, built in code and registered with the engine.
 using UnityEngine;
+using UnityEngine.UI;
 
 public static class Scenes
 {
@@ -31,5 +32,21 @@ public static class Scenes
     public static T Add<T>(string name, Transform parent, bool active = true) where T : Component
     {
         return Make(name, parent, active).AddComponent<T>();
+    }
+
+    // A focused window (tagged), hidden until shown.
+    public static GameObject Popup(string name, Transform parent, string tag)
+    {
+        GameObject popup = Make(name, parent, false);
+        popup.tag = tag;
+        return popup;
+    }
+
+    // The info box the scripts show their messages in ("InfoText").
+    public static InfoContainer Info(Transform canvas)
+    {
+        var info = Popup("InfoContainer", canvas, "infoContainer").AddComponent<InfoContainer>();
+        info.infoText = Add<Text>("InfoText", info.transform);
+        return info;
     }
 }

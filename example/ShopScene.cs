@@ -64,18 +64,16 @@ public static class ShopScene
             shop.gamblingContainer.AddComponent<GridWithSelectableElements>()
         };
 
-        var info = Popup("InfoContainer", canvas).AddComponent<InfoContainer>();
-        info.infoText = Add<Text>("InfoText", info.transform);
-        shop.infoContainer = info.gameObject;
+        shop.infoContainer = Info(canvas).gameObject;
 
-        var modal = shop.gamblingResultModal = Popup("GamblingResultModal", canvas).AddComponent<GamblingResultModal>();
+        var modal = shop.gamblingResultModal = Popup("GamblingResultModal", canvas, "infoContainer").AddComponent<GamblingResultModal>();
         modal.title = Add<Text>("ResultTitle", modal.transform).gameObject;
         modal.itemImage = Add<Image>("ResultImage", modal.transform).gameObject;
         modal.itemName = Add<Text>("ResultName", modal.transform).gameObject;
         modal.itemName.AddComponent<TextWithColorTheme>();
         Add<Button>("OK", modal.transform).onClick.AddListener(modal.dismissModal);
 
-        var confirmation = shop.sellConfirmation = Popup("SellConfirmation", canvas);
+        var confirmation = shop.sellConfirmation = Popup("SellConfirmation", canvas, "infoContainer");
         Add<I18NText>("SellConfirmationText", confirmation.transform).gameObject.AddComponent<Text>();
         confirmation.GetComponentInChildren<I18NText>(true).key = "SELL_CONFIRMATION";
         Add<Button>("Yes", confirmation.transform).onClick.AddListener(() =>
@@ -90,14 +88,6 @@ public static class ShopScene
         itemObject.nameText = Add<Text>("Name", itemObject.transform);
         itemObject.itemDetail = Detail("ItemDetail", itemObject.transform);
         Engine.RegisterPrefab("prefabs/ItemObject", itemObject.gameObject);
-    }
-
-    // A focused popup (tagged infoContainer), hidden until shown.
-    static GameObject Popup(string name, Transform parent)
-    {
-        GameObject popup = Make(name, parent, false);
-        popup.tag = "infoContainer";
-        return popup;
     }
 
     static ItemDetail Detail(string name, Transform parent)

@@ -2,7 +2,6 @@
  * The rooms next to a grid position (one step up, right, down or left) found among a list of
  * rooms, as DungeonService.getAdajacentsRoomsForPosInList gives them.
  */
-using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -15,6 +14,6 @@ public class AdjacenteRooms {
 	/// the most promising way first. Ties keep the list order.
 	/// </summary>
 	public List<Room> getAdjacentRoomListOrByDistanceToRoom(Room endRoom, List<Room> availableRooms) {
-		return adjacentRoomList.OrderBy(room => Math.Abs(room.posX - endRoom.posX) + Math.Abs(room.posY - endRoom.posY)).ToList();
+		return adjacentRoomList.OrderBy(room => room.getDistanceTo(endRoom.posX, endRoom.posY)).ToList();
 	}
 }

@@ -13,8 +13,8 @@ public class ConfirmDialog : MonoBehaviour
 
     public void load(string key, Action onOk)
     {
-        Debug.Log("Confirm: " + Strings.Get(key));
         questionText.text = Strings.Get(key);
+        Debug.Log("Confirm: " + questionText.text);
         okAction = onOk;
         gameObject.SetActive(true);
     }

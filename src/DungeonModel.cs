@@ -4,7 +4,6 @@
  * (positions in dungeon.roomList), the keys held, the vases broken and the counters the bonus
  * challenges check. DungeonService.BeginDungeon fills it for a quest; exitDungeon leaves it.
  */
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -45,11 +44,6 @@ public class DungeonModel
     public int numberOfPotionUsed;
     public int numberOfSkillsUsed;
     public int numberOfTrapTriggered;
-    /// <summary>
-    /// Effects put on monster groups before their fight (by exploration skills), shown on their
-    /// cells.
-    /// </summary>
-    public Dictionary<Group, List<Effect>> effectListByGroup = new Dictionary<Group, List<Effect>>();
 
     /// <summary>
     /// The team exploring is the player's team.
@@ -82,15 +76,18 @@ public class DungeonModel
         }
     }
 
+    /// <summary>
+    /// Effects put on a monster group before its fight, shown on its cell. No exploration skill puts
+    /// one here (a skill's effect only plays its animation on the room), so a group has none.
+    /// </summary>
     public List<Effect> getEffectListForGroup(Group group)
     {
-        List<Effect> effectList;
-        return effectListByGroup.TryGetValue(group, out effectList) ? effectList : new List<Effect>();
+        return new List<Effect>();
     }
 
     /// <summary>
-    /// Forgets everything about the rooms and the run: visits, cleaned rooms, keys, vases, effects
-    /// and counters.
+    /// Forgets everything about the rooms and the run: visits, cleaned rooms, keys, vases and
+    /// counters.
     /// </summary>
     public void cleanRoomInformations()
     {
@@ -98,7 +95,6 @@ public class DungeonModel
         visitedRoomIndex.Clear();
         cleanedRoomIndex.Clear();
         vaseDiscoveredList.Clear();
-        effectListByGroup.Clear();
         numberOfKeys = 0;
         timer = 0;
         numberOfPotionUsed = 0;

@@ -2,7 +2,6 @@
  * Rules on the running dungeon kept in DungeonModel: starting a quest's dungeon, the keys held, the
  * heroic key, the cleaned rooms, the mode label and the neighbours of a room for the route search.
  */
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using LitJson;
@@ -89,7 +88,7 @@ public class DungeonService
     public static AdjacenteRooms getAdajacentsRoomsForPosInList(int posX, int posY, List<Room> roomList)
     {
         AdjacenteRooms adjacenteRooms = new AdjacenteRooms();
-        adjacenteRooms.adjacentRoomList = roomList.FindAll(room => Math.Abs(room.posX - posX) + Math.Abs(room.posY - posY) == 1);
+        adjacenteRooms.adjacentRoomList = roomList.FindAll(room => room.getDistanceTo(posX, posY) == 1);
         return adjacenteRooms;
     }
 }

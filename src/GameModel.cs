@@ -22,7 +22,7 @@ public class GameModel
     }
 
     List<Quest> questList = new List<Quest>();
-    public List<Item> itemList;
+    List<Item> itemList;
     public List<Spell> spellList;
     public List<Effect> effectList;
     public List<Skill> skillList;

@@ -70,7 +70,14 @@ public class Room {
 	/// True for a neighbouring room (one step on the grid) when both rooms open toward each other.
 	/// </summary>
 	public bool hasAnAccessToRoom(Room room) {
-		return Math.Abs(room.posX - posX) + Math.Abs(room.posY - posY) == 1 && MovementPath.hasAPathBetweenRooms(this, room);
+		return getDistanceTo(room.posX, room.posY) == 1 && MovementPath.hasAPathBetweenRooms(this, room);
+	}
+
+	/// <summary>
+	/// Grid steps between the room and (x, y), moving only up, right, down or left.
+	/// </summary>
+	public int getDistanceTo(int x, int y) {
+		return Math.Abs(x - posX) + Math.Abs(y - posY);
 	}
 
 	/// <summary>
@@ -151,6 +158,6 @@ public class Room {
 		return alternativeDialog != null && viewed.Contains(alternativeDialogCondition) && !hasReadAlternativeDialog();
 	}
 	public bool hasReadAlternativeDialog() {
-		return alternativeDialog != null && PlayerModel.Instance.player.dialogAlreadyViewed.Contains(alternativeDialog.getDialogId());
+		return alternativeDialog != null && PlayerModel.Instance.hasAlreadyReadDialog(alternativeDialog);
 	}
 }

@@ -1,6 +1,5 @@
 /*
- * Plays the interface and exploration sound effects. There is no audio device: it remembers the
- * last sound played.
+ * Plays the interface and exploration sound effects. There is no audio device: it logs the sound.
  */
 using UnityEngine;
 
@@ -19,11 +18,8 @@ public class SoundHelper
         }
     }
 
-    public string currentPlaying = string.Empty;
-
     public void play(string soundName)
     {
-        currentPlaying = soundName;
         Debug.Log("Sound: " + soundName);
     }
 }

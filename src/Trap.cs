@@ -19,6 +19,10 @@ public class Trap {
 		this.damage = damage;
 	}
 
+	public int getDamage(int trapLevel) {
+		return damage * trapLevel;
+	}
+
 	public string getSpritePath() {
 		return "sprites/mapping/icons/trap_" + trapId;
 	}

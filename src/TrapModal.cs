@@ -14,7 +14,7 @@ public class TrapModal : MonoBehaviour
     public void loadUI(int trapId, int trapLevel)
     {
         Trap trap = Trap.trapList[trapId];
-        trapText.text = Strings.Get(trap.name) + " lvl " + trapLevel + ": " + trap.damage * trapLevel + " damage";
+        trapText.text = Strings.Get(trap.name) + " lvl " + trapLevel + ": " + trap.getDamage(trapLevel) + " damage";
         Debug.Log("Trap modal: " + trapText.text);
     }
 

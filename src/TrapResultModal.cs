@@ -30,7 +30,7 @@ public class TrapResultModal : MonoBehaviour
             Debug.Log("Trap " + Strings.Get(trap.name) + " disarmed");
             return;
         }
-        int damage = trap.damage * trapLevel;
+        int damage = trap.getDamage(trapLevel);
         DungeonModel.Instance.numberOfTrapTriggered++;
         foreach (Warrior warrior in PlayerModel.Instance.team.warriorList)
         {

@@ -23,7 +23,7 @@ public class TreasureWindow : SoundPlayer
     {
         DungeonModel dungeonModel = DungeonModel.Instance;
         Player player = PlayerModel.Instance.player;
-        Quest quest = dungeonModel.isManor() ? dungeonModel.manorSelected : GameModel.Instance.GetQuestList()[DungeonService.currentQuestId];
+        Quest quest = GameModel.Instance.GetQuestList()[DungeonService.currentQuestId];
 
         int successCount = 0;
         for (int i = 0; i < starList.Count; i++)

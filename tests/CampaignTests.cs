@@ -5,7 +5,6 @@
  * Quests: 0-1 dungeons of theme 1 (1 has a dialog), 2 manor, 3 dungeon of theme 2, 4 tower, 5 the last.
  */
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -130,13 +129,9 @@ public class CampaignTests
     public void WindowButtonsOpenFeedbackAndStorePagesAndClose()
     {
         Open();
-        TextWriter console = Console.Out;
-        var output = new StringWriter();
-        Console.SetOut(output);
-        try { Click("Flag 0", "Feedback", "Website"); }
-        finally { Console.SetOut(console); }
-        Assert.Contains("http://steamcommunity.com/app/429620/discussions/", output.ToString());
-        Assert.Contains("OpenURL: http://store.steampowered.com/app/429620/", output.ToString());
+        string output = TestSetup.Logged(() => Click("Flag 0", "Feedback", "Website"));
+        Assert.Contains("http://steamcommunity.com/app/429620/discussions/", output);
+        Assert.Contains("OpenURL: http://store.steampowered.com/app/429620/", output);
         Click("CloseQuestWindow");
         Assert.False(Active("QuestDetailWindow"));
     }

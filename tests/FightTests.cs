@@ -6,7 +6,6 @@
  * Blood pact, Defend), Warrior1 (mage: Fireball, Defend).
  */
 using System;
-using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -34,16 +33,6 @@ public class FightTests
     static Warrior Hero(int i) => PlayerModel.Instance.team.warriorList[i];
     static SpellDetailContainer Detail(string spell) => Get<SpellBehaviour>(spell).spellDetailContainer.GetComponent<SpellDetailContainer>();
     static bool Active(string name) => GameObject.Find(name) != null;
-
-    static string Logged(Action action)
-    {
-        TextWriter console = Console.Out;
-        var output = new StringWriter();
-        Console.SetOut(output);
-        try { action(); }
-        finally { Console.SetOut(console); }
-        return output.ToString();
-    }
 
     [Fact]
     public void StartMakesTheFightersGivesTheTurnAndShowsTheEvent()
@@ -117,7 +106,7 @@ public class FightTests
     public void TheDialogBoxClosesOnceOnAOrAClickThenRunsItsCallback()
     {
         Open(null, false);
-        string log = Logged(() =>
+        string log = TestSetup.Logged(() =>
         {
             Engine.KeyDown(KeyCode.Return);
             Engine.Frame();
@@ -127,7 +116,7 @@ public class FightTests
         });
         Assert.DoesNotContain("fight dialog box closed", log);
         Assert.True(FightModel.Instance.canInteract());
-        log = Logged(() => Engine.Wait(0.2f));
+        log = TestSetup.Logged(() => Engine.Wait(0.2f));
         Assert.Equal(1, log.Split("fight dialog box closed").Length - 1);
     }
 

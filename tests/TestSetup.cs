@@ -1,7 +1,8 @@
 /*
  * Shared start for every test: one test at a time (the engine stand-in is static), a fresh save
  * folder, an empty scene, fresh singletons (the game data stays loaded) and a fixed random seed,
- * then the scene under test loaded through the host's own set-ups.
+ * then the scene under test loaded through the host's own set-ups; and the capture of what an
+ * action prints.
  */
 using System;
 using System.IO;
@@ -33,5 +34,16 @@ public static class TestSetup
             SceneManager.LoadScene(scene);
             Engine.Wait(1f);
         }
+    }
+
+    // What the action prints (log lines, opened URLs).
+    public static string Logged(Action action)
+    {
+        TextWriter console = Console.Out;
+        var output = new StringWriter();
+        Console.SetOut(output);
+        try { action(); }
+        finally { Console.SetOut(console); }
+        return output.ToString();
     }
 }

@@ -27,7 +27,7 @@ namespace UnityEngine
         static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
         static readonly List<Invocation> invocations = new List<Invocation>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        static readonly List<KeyValuePair<Object, double>> pendingDestroys = new List<KeyValuePair<Object, double>>();
+        static readonly List<Object> pendingDestroys = new List<Object>();
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         static bool inFrame;
         static bool loading;
@@ -36,12 +36,9 @@ namespace UnityEngine
         internal static string activeScene = "";
         internal static double now;
         internal static int frameCount;
-        internal static bool quitting;
 
         // Exceptions thrown by game code that the engine caught and logged, as Unity does (cleared by Reset).
         public static readonly List<Exception> Exceptions = new List<Exception>();
-
-        public static bool QuitRequested => quitting;
 
         public static void RegisterScene(string name, Action setup) { scenes[name] = setup; }
 
@@ -140,7 +137,6 @@ namespace UnityEngine
             pendingScene = null;
             inFrame = false;
             loading = false;
-            quitting = false;
             now = 0;
             frameCount = 0;
             Input.keysDown.Clear();
@@ -151,8 +147,6 @@ namespace UnityEngine
         // Sends OnApplicationQuit to the scene's behaviours.
         public static void Quit()
         {
-            if (quitting) return;
-            quitting = true;
             foreach (MonoBehaviour b in Behaviours()) SendEngineMessage(b, "OnApplicationQuit");
         }
 
@@ -243,7 +237,7 @@ namespace UnityEngine
         }
 
         // Calls a method found by reflection; the exception the method threw comes out as it is.
-        internal static object Call(MethodInfo method, object target, object[] args)
+        public static object Call(MethodInfo method, object target, object[] args)
         {
             try { return method.Invoke(target, args); }
             catch (TargetInvocationException e) when (e.InnerException != null)
@@ -261,7 +255,7 @@ namespace UnityEngine
         }
 
         // Runs game code; an exception is logged (type, message, first stack line) and the engine goes on.
-        internal static void Safe(Action action)
+        public static void Safe(Action action)
         {
             try { action(); }
             catch (Exception e)
@@ -365,20 +359,16 @@ namespace UnityEngine
             coroutines.RemoveAll(c => c.done);
         }
 
-        internal static void ScheduleDestroy(Object obj, float delay)
+        internal static void ScheduleDestroy(Object obj)
         {
             if (obj is null) return;
-            pendingDestroys.Add(new KeyValuePair<Object, double>(obj, now + delay));
+            pendingDestroys.Add(obj);
         }
 
         static void RunDestroys()
         {
-            foreach (KeyValuePair<Object, double> pending in pendingDestroys.ToArray())
-            {
-                if (pending.Value > now + Epsilon) continue;
-                pendingDestroys.Remove(pending);
-                DestroyNow(pending.Key);
-            }
+            foreach (Object obj in pendingDestroys) DestroyNow(obj);
+            pendingDestroys.Clear();
         }
 
         static void DestroyNow(Object obj)

@@ -121,20 +121,18 @@ namespace UnityEngine
             return default;
         }
 
-        public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
+        public void SendMessage(string methodName) => SendMessage(methodName, SendMessageOptions.RequireReceiver);
 
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        // No value is sent: a receiver taking one parameter gets null.
+        public void SendMessage(string methodName, SendMessageOptions options)
         {
             bool received = false;
             foreach (Component c in components.ToArray())
             {
-                MethodInfo method = Engine.FindMethod(c.GetType(), methodName, value == null ? 0 : 1)
-                    ?? (value == null ? Engine.FindMethod(c.GetType(), methodName, 1) : null);
+                MethodInfo method = Engine.FindMethod(c.GetType(), methodName, 0) ?? Engine.FindMethod(c.GetType(), methodName, 1);
                 if (method == null) continue;
                 received = true;
-                object[] args = method.GetParameters().Length == 0 ? null : new[] { value };
-                Engine.Call(method, c, args);
+                Engine.Call(method, c, method.GetParameters().Length == 0 ? null : new object[] { null });
             }
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");

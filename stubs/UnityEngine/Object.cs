@@ -28,7 +28,7 @@ namespace UnityEngine
         public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => name + " (" + GetType().Name + ")";
 
-        public static void Destroy(Object obj) { Engine.ScheduleDestroy(obj, 0f); }
+        public static void Destroy(Object obj) { Engine.ScheduleDestroy(obj); }
 
         public static T[] FindObjectsOfType<T>(bool includeInactive = false) where T : Object
         {

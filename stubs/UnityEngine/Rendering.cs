@@ -15,15 +15,13 @@ namespace UnityEngine
         public Color color = Color.white;
     }
 
-    // SetInteger keeps nothing: no caller reads an integer back.
     public class Animator : Behaviour
     {
         public RuntimeAnimatorController runtimeAnimatorController;
         public string lastTrigger;
+        readonly Dictionary<string, int> integers = new Dictionary<string, int>();
 
         public void SetTrigger(string name) { lastTrigger = name; }
-
-        private readonly Dictionary<string, int> integers = new Dictionary<string, int>();
 
         public void SetInteger(string name, int value) { integers[name] = value; }
 
@@ -43,20 +41,17 @@ namespace UnityEngine
     {
         public float orthographicSize = 5f;
 
-        // The active camera tagged MainCamera, else the first active camera.
+        // The first enabled camera of an active object tagged MainCamera.
         public static Camera main
         {
             get
             {
-                Camera first = null;
-                foreach (GameObject go in Engine.SceneObjects())
+                foreach (GameObject go in GameObject.FindGameObjectsWithTag("MainCamera"))
                 {
-                    Camera cam = go.activeInHierarchy ? go.GetComponent<Camera>() : null;
-                    if (cam == null || !cam.enabled) continue;
-                    if (go.tag == "MainCamera") return cam;
-                    if (first == null) first = cam;
+                    Camera cam = go.GetComponent<Camera>();
+                    if (cam != null && cam.enabled) return cam;
                 }
-                return first;
+                return null;
             }
         }
 

@@ -34,21 +34,13 @@ namespace UnityEngine
             return (Object)Engine.Prefab(path) ?? (Object)LoadText(path) ?? (path.StartsWith("animations/") ? Placeholder<RuntimeAnimatorController>(path) : null);
         }
 
+        // A sprite or animator controller placeholder, else the text asset.
         public static T Load<T>(string path) where T : Object
         {
             if (path == null) return null;
-            Type type = typeof(T);
-            if (type == typeof(Sprite) || type == typeof(RuntimeAnimatorController))
+            if (typeof(T) == typeof(Sprite) || typeof(T) == typeof(RuntimeAnimatorController))
                 return Placeholder<T>(path);
-            if (type == typeof(TextAsset)) return LoadText(path) as T;
-            if (type == typeof(GameObject)) return Engine.Prefab(path) as T;
-            if (type == typeof(Object)) return Load(path) as T;
-            if (typeof(Component).IsAssignableFrom(type))
-            {
-                GameObject prefab = Engine.Prefab(path);
-                return prefab == null ? null : prefab.GetComponent<T>();
-            }
-            return null;
+            return LoadText(path) as T;
         }
 
         static TextAsset LoadText(string path)

@@ -1,6 +1,6 @@
 /*
  * The bottom bar of the menus: shows how many blueprints (item GamblingUtils.BLUE_PRINT_ID) the
- * player holds. loadBlueprints is called again whenever that count changes.
+ * player holds, loaded on start and again after a blueprint gamble.
  */
 using UnityEngine;
 using UnityEngine.UI;

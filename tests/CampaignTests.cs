@@ -85,7 +85,10 @@ public class CampaignTests
         Assert.Equal("CampaignScene", Scene);
         Assert.Equal("Guard: The crypt flooded last night.", Text("DialogText"));
         Assert.Contains("Q1_DIALOG", PlayerModel.Instance.player.dialogAlreadyViewed);
-        Click("DialogNext", "DialogNext");
+        Engine.KeyDown(KeyCode.Return);
+        Engine.Frame();
+        Assert.Equal("Guard: Something woke up down there.", Text("DialogText"));
+        Click("DialogNext");
         Assert.Equal("ExplorationScene", Scene);
         Assert.Equal(1, DungeonService.currentQuestId);
         Assert.False(DungeonModel.Instance.isHeroic || DungeonModel.Instance.isManor());

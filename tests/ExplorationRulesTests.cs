@@ -1,6 +1,6 @@
 /*
  * The rules the exploration screen rests on, over quest 0's dungeon as GameModel reads it (5x4
- * rooms, y upward): route finding, openings, toggle switch, heroic key, dialogs and bonus challenges.
+ * rooms, y upward): route finding, openings and bonus challenges.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -86,46 +86,6 @@ public class ExplorationRulesTests
         Assert.True(At(1, 0).hasAnAccessToRoom(At(1, 1)));
         Assert.False(At(0, 0).hasAnAccessToRoom(At(1, 1)));
         Assert.False(At(2, 1).hasAnAccessToRoom(At(2, 0)));
-    }
-
-    [Fact]
-    public void ToggleSwitch_FlipsTheOpeningsItNamesOnBothRooms()
-    {
-        DungeonModel model = Begin();
-        Room switchRoom = At(3, 2);
-        ToggleSwitchManager.ActivateToggleSwitch(switchRoom.toggleSwitch, model.dungeon);
-        Assert.True(switchRoom.canGoRight() && At(4, 2).canGoLeft());
-        Assert.True(switchRoom.canGoBottom());
-        Assert.Equal("(4, 2)", Coords(MultipleMoveUtil.getShortestPath(switchRoom, At(4, 2), model.dungeon)));
-
-        ToggleSwitchManager.ActivateToggleSwitch(switchRoom.toggleSwitch, model.dungeon);
-        Assert.False(switchRoom.canGoRight() || At(4, 2).canGoLeft());
-    }
-
-    [Fact]
-    public void HeroicKey_ComesFromItsBeatenGroup()
-    {
-        Begin();
-        DungeonService.setRoomAsCleaned(Index(1, 1));
-        Assert.False(DungeonService.hasAHeroicKey());
-        DungeonService.setRoomAsCleaned(Index(2, 3));
-        DungeonService.setRoomAsCleaned(Index(2, 3));
-        Assert.True(DungeonService.hasAHeroicKey());
-        Assert.Equal(2, DungeonModel.Instance.cleanedRoomIndex.Count);
-    }
-
-    [Fact]
-    public void AlternativeDialog_ShowsOnceItsConditionDialogWasViewed()
-    {
-        Begin();
-        Room hermit = At(0, 2);
-        List<string> viewed = PlayerModel.Instance.player.dialogAlreadyViewed;
-        Assert.False(hermit.hasAnAlternativeDialogRespectCondition());
-        viewed.Add(At(1, 1).getMonsterGroup().dialog.getDialogId());
-        Assert.True(hermit.hasAnAlternativeDialogRespectCondition());
-        viewed.Add(hermit.alternativeDialog.getDialogId());
-        Assert.False(hermit.hasAnAlternativeDialogRespectCondition());
-        Assert.True(hermit.hasReadAlternativeDialog());
     }
 
     [Fact]

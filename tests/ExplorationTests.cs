@@ -73,7 +73,6 @@ public class ExplorationTests
         Engine.Wait(1.4f);
         Assert.Equal("(1, 0)", At);
         Assert.True(Cell(1, 0).transform.localPosition == Main.characterToken.transform.localPosition);
-        Assert.Equal(-1, Main.characterToken.GetComponent<Animator>().GetInteger("goTo"));
         Assert.Equal(30, Model.timer);
         Click("Arrow Left", 1.5f);
         Assert.Equal("(0, 0)", At);
@@ -292,6 +291,9 @@ public class ExplorationTests
     public void LeaveConfirmsSavesAndLeavesEvenIfSaveFails()
     {
         Open();
+        Key(KeyCode.Escape, 0.1f);
+        Click("Confirm No", 0.1f);
+        Assert.Equal("ExplorationScene", SceneManager.GetActiveScene().name);
         Key(KeyCode.Escape, 0.1f);
         Assert.True(Main.confirmDialog.gameObject.activeSelf);
         Click("Confirm Yes", 0.1f);

@@ -86,13 +86,13 @@ public class FightTests
         slash.OnBeginDrag(null);
         Assert.Same(slash.gameObject, FightMain.draggedSpell);
         Assert.Equal("Canvas", slash.transform.parent.name);
-        Get<CharInFight>("Monster0").SendMessage("OnMouseEnter");
+        Commands.Run("send Monster0 OnMouseEnter");
         slash.OnEndDrag(null);
         Assert.Equal(34, Fighter("Monster0").life);
         Assert.Equal(18, Fighter("Warrior0").stamina);
         Assert.Equal("Spells", slash.transform.parent.name);
 
-        Get<CharInFight>("Monster0").SendMessage("OnMouseExit");
+        Commands.Run("send Monster0 OnMouseExit");
         slash.OnBeginDrag(null);
         Assert.Equal(0, fight.selectedSpell.spellId);
         slash.OnEndDrag(null);

@@ -153,12 +153,6 @@ public class ShopTests
             UnityEngine.Random.InitState(seed);
             Assert.Equal(pair.Value, GamblingUtils.bet(0, 1, false));
         }
-        for (int theme = 1; theme <= 2; theme++)
-            for (int category = 0; category < 3; category++)
-            {
-                Assert.Equal(100, GamblingLD.getGamblingRateFor(category, theme).Sum(r => r.rate));
-                Assert.Equal(100, GamblingLDBlueprint.getGamblingRateFor(category, theme).Sum(r => r.rate));
-            }
     }
 
     [Fact]

@@ -121,8 +121,6 @@ namespace UnityEngine
             return default;
         }
 
-        public void SendMessage(string methodName) => SendMessage(methodName, SendMessageOptions.RequireReceiver);
-
         // No value is sent: a receiver taking one parameter gets null.
         public void SendMessage(string methodName, SendMessageOptions options)
         {

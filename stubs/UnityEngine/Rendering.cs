@@ -24,8 +24,6 @@ namespace UnityEngine
         public void SetTrigger(string name) { lastTrigger = name; }
 
         public void SetInteger(string name, int value) { integers[name] = value; }
-
-        public int GetInteger(string name) { return integers.TryGetValue(name, out int value) ? value : 0; }
     }
 
     public class AudioSource : Behaviour

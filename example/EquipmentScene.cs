@@ -3,7 +3,6 @@
 // class of the data (Talents_<Class>: a slot per talent of the class, a connector per talent that
 // requires others) and the stat widget of the tooltips.
 using System.Globalization;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using static Scenes;
@@ -68,8 +67,6 @@ public static class EquipmentScene
         string name = "Talent " + talentId;
         var slot = Add<TalentDisplayer>(name, parent);
         slot.gameObject.AddComponent<Button>().onClick.AddListener(slot.openTalentLevelDetail);
-        // The talent id the slot shows, as the prefab file holds it.
-        typeof(TalentDisplayer).GetField("linkedTalentId", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(slot, talentId);
         slot.talentImage = Add<Image>(name + " Image", slot.transform);
         slot.talentPointsText = Add<Text>(name + " Level", slot.transform);
         slot.greyItImage = Make(name + " Grey", slot.transform);

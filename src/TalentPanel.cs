@@ -41,6 +41,12 @@ public class TalentPanel : MonoBehaviour
         this.loadedSkillTree = (GameObject)Instantiate(Resources.Load("prefabs/talents/talent_trees/" + sName));
         this.loadedSkillTree.transform.SetParent(this.talentTreeContainer.transform);
         this.loadedSkillTree.transform.localScale = new Vector3(1, 1, 1);
+        // Each slot of the tree shows the class's talent of the same rank in the data.
+        TalentDisplayer[] slots = this.loadedSkillTree.GetComponentsInChildren<TalentDisplayer>(true);
+        for (int i = 0; i < slots.Length; i++)
+        {
+            slots[i].LoadForTalentId(warrior.getClasse().talentIdList[i]);
+        }
 
         var rectTransform = this.loadedSkillTree.GetComponent<RectTransform>();
         // Zero offsets make the tree fill its container exactly.

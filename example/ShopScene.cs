@@ -74,14 +74,11 @@ public static class ShopScene
         Add<Button>("OK", modal.transform).onClick.AddListener(modal.dismissModal);
 
         var confirmation = shop.sellConfirmation = Popup("SellConfirmation", canvas, "infoContainer");
+        var sell = confirmation.AddComponent<SellConfirmation>();
         Add<I18NText>("SellConfirmationText", confirmation.transform).gameObject.AddComponent<Text>();
         confirmation.GetComponentInChildren<I18NText>(true).key = "SELL_CONFIRMATION";
-        Add<Button>("Yes", confirmation.transform).onClick.AddListener(() =>
-        {
-            confirmation.SetActive(false);
-            shop.sellSelectedItem(shop.itemSelected);
-        });
-        Add<Button>("No", confirmation.transform).onClick.AddListener(() => confirmation.SetActive(false));
+        Add<Button>("Yes", confirmation.transform).onClick.AddListener(sell.ok);
+        Add<Button>("No", confirmation.transform).onClick.AddListener(sell.cancel);
 
         var itemObject = Make("ItemObject", null).AddComponent<ItemObject>();
         itemObject.gameObject.AddComponent<Image>();

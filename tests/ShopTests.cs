@@ -77,7 +77,10 @@ public class ShopTests
 
         Click("Inventory HERO_SHIELD");
         Assert.True(shop.sellConfirmation.activeSelf);
+        Click("No");
+        Assert.False(shop.sellConfirmation.activeSelf);
         Assert.Equal(new[] { 11 }, Inventory);
+        Click("Inventory HERO_SHIELD");
         Click("Yes");
         Assert.Equal(258, PlayerModel.Instance.player.gold);
         Assert.Empty(Inventory);

@@ -18,7 +18,6 @@ public static class ShopScene
         var menus = Add<Menus>("Menus", canvas);
         menus.bottomBar = menus.gameObject.AddComponent<BottomBar>();
         menus.bottomBar.blueprintText = Add<Text>("Blueprints", menus.transform);
-        PlayerModel.Instance.menusInstance = menus;
 
         var shop = Make("ShopMain", canvas).AddComponent<ShopMain>();
         shop.gameObject.AddComponent<AudioSource>();

@@ -2,9 +2,10 @@
  * Fight scene controller, registered as FightModel.Instance.fightMain. Start makes a fighter for
  * each warrior of the team and each monster of FightModel.monsterGroup, gives the turn to the first
  * living warrior (its class's spells in the spell buttons, the support spells bound to it), shows
- * the room's fight event banner and the opening dialog. The selected spell is cast on the fighter
- * clicked, or on the focused fighter a spell is dropped on: the launcher pays, the target loses
- * the spell's damage and gets its effect, and the selection clears.
+ * the room's fight event banner and the opening dialog. The digit keys 1, 2... are the shortcuts
+ * of the launcher's spell buttons. The selected spell is cast on the fighter clicked, or on the
+ * focused fighter a spell is dropped on: the launcher pays, the target loses the spell's damage
+ * and gets its effect, and the selection clears.
  */
 using System.Linq;
 using UnityEngine;
@@ -46,6 +47,17 @@ public class FightMain : MonoBehaviour
 			this.fightEventImage.LoadForEventType(FightModel.Instance.fightEventType);
 		}
 		this.fightDialogBox.showDialog("FIGHT_START", this.dialogClosed, null);
+	}
+
+	void Update()
+	{
+		for (int i = 0; i < this.spellButtons.Length; i++)
+		{
+			if (Input.GetKeyDown(KeyCode.Alpha1 + i) && this.spellButtons[i].gameObject.activeInHierarchy)
+			{
+				this.spellButtons[i].keyShortcutPressed();
+			}
+		}
 	}
 
 	private CharInFight addFighter(Warrior warrior, string name, Transform container)

@@ -58,7 +58,7 @@ public class FightTests
         Click("Spell0");
         Assert.Equal(0, fight.selectedSpell.spellId);
         Assert.True(Get<SpellBehaviour>("Spell0").isSelected);
-        Get<SpellBehaviour>("Spell2").keyShortcutPressed();
+        Engine.KeyDown(KeyCode.Alpha3);
         Engine.Wait(0.2f);
         Assert.Equal(3, fight.selectedSpell.spellId);
         Assert.False(Get<SpellBehaviour>("Spell0").isSelected);

@@ -2,10 +2,10 @@
  * Fight scene controller, registered as FightModel.Instance.fightMain. Start makes a fighter for
  * each warrior of the team and each monster of FightModel.monsterGroup, gives the turn to the first
  * living warrior (its class's spells in the spell buttons, the support spells bound to it), shows
- * the room's fight event banner and the opening dialog. The digit keys 1, 2... are the shortcuts
- * of the launcher's spell buttons. The selected spell is cast on the fighter clicked, or on the
- * focused fighter a spell is dropped on: the launcher pays, the target loses the spell's damage
- * and gets its effect, and the selection clears.
+ * the room's fight event banner and the opening dialog; spells can be selected once it has closed.
+ * The digit keys 1, 2... are the shortcuts of the launcher's spell buttons. The selected spell is
+ * cast on the fighter clicked, or on the focused fighter a spell is dropped on: the launcher pays,
+ * the target loses the spell's damage and gets its effect, and the selection clears.
  */
 using System.Linq;
 using UnityEngine;
@@ -72,7 +72,6 @@ public class FightMain : MonoBehaviour
 	private void giveTurnTo(CharInFight fighter)
 	{
 		this.launcher = fighter.gameObject;
-		this.canSelectSpell = true;
 		var spells = fighter.warrior.getClasse().spellList;
 		for (int i = 0; i < this.spellButtons.Length; i++)
 		{
@@ -89,6 +88,7 @@ public class FightMain : MonoBehaviour
 	private void dialogClosed()
 	{
 		this.fightDialogBoxRaycast.gameObject.SetActive(false);
+		this.canSelectSpell = true;
 		Debug.Log("fight dialog box closed");
 	}
 

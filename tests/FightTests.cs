@@ -18,7 +18,7 @@ public class FightTests
         beforeLoad?.Invoke();
         UnityEngine.SceneManagement.SceneManager.LoadScene("FightScene");
         Engine.Wait(0.1f);
-        if (closeDialog) Click("FightDialogBoxRaycast");
+        if (closeDialog) { Click("FightDialogBoxRaycast"); Engine.Wait(0.5f); }
         return FightModel.Instance.fightMain;
     }
 
@@ -40,7 +40,9 @@ public class FightTests
         FightMain fight = Open(() => Hero(0).life = 0, false);
         Assert.True(Active("Warrior0") && Active("Warrior1") && Active("Monster0"));
         Assert.Equal("Warrior1", fight.launcher.name);
-        Assert.True(fight.canSelectSpell);
+        Engine.KeyDown(KeyCode.Alpha1);
+        Engine.Wait(0.2f);
+        Assert.Null(fight.selectedSpell);
         Assert.Equal(1, Get<SpellBehaviour>("Spell0").spellId);
         Assert.Equal(4, Get<SpellBehaviour>("Spell1").spellId);
         Assert.False(Active("Spell2"));

@@ -5,7 +5,8 @@
  * the room's fight event banner and the opening dialog; spells can be selected once it has closed.
  * The digit keys 1, 2... are the shortcuts of the launcher's spell buttons. The selected spell is
  * cast on the fighter clicked, or on the focused fighter a spell is dropped on: the launcher pays,
- * the target loses the spell's damage and gets its effect, and the selection clears.
+ * the target loses the spell's damage and gets its effect, the selection clears and the launcher's
+ * spells show again (a support spell hid them).
  */
 using System.Linq;
 using UnityEngine;
@@ -122,6 +123,7 @@ public class FightMain : MonoBehaviour
 
 		this.unselectSpell();
 		launcherFighter.unselectAllSpells();
+		launcherFighter.showSpells();
 		FightModel.Instance.showAllLifeBar = true;
 	}
 }

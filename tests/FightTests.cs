@@ -78,6 +78,10 @@ public class FightTests
         Assert.False(Get<SpellBehaviour>("Spell2").isSelected);
         Click("Monster0");
         Assert.Equal(25, Fighter("Monster0").life);
+        Click("Spell3");
+        Assert.False(Active("Spells"));
+        Click("Warrior0");
+        Assert.True(Active("Spells"));
     }
 
     [Fact]

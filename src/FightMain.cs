@@ -2,9 +2,11 @@
  * Fight scene controller, registered as FightModel.Instance.fightMain. Start makes a fighter for
  * each warrior of the team and each monster of FightModel.monsterGroup, gives the turn to the first
  * living warrior (its class's spells in the spell buttons, the support spells bound to it), shows
- * the room's fight event banner and the opening dialog. The selected spell is cast on the fighter
- * clicked, or on the focused fighter a spell is dropped on: the launcher pays, the target loses
- * the spell's damage and gets its effect, and the selection clears.
+ * the room's fight event banner and the opening dialog; spells can be selected once it has closed.
+ * The digit keys 1, 2... are the shortcuts of the launcher's spell buttons. The selected spell is
+ * cast on the fighter clicked, or on the focused fighter a spell is dropped on: the launcher pays,
+ * the target loses the spell's damage and gets its effect, the selection clears and the launcher's
+ * spells show again (a support spell hid them).
  */
 using System.Linq;
 using UnityEngine;
@@ -48,6 +50,17 @@ public class FightMain : MonoBehaviour
 		this.fightDialogBox.showDialog("FIGHT_START", this.dialogClosed, null);
 	}
 
+	void Update()
+	{
+		for (int i = 0; i < this.spellButtons.Length; i++)
+		{
+			if (Input.GetKeyDown(KeyCode.Alpha1 + i) && this.spellButtons[i].gameObject.activeInHierarchy)
+			{
+				this.spellButtons[i].keyShortcutPressed();
+			}
+		}
+	}
+
 	private CharInFight addFighter(Warrior warrior, string name, Transform container)
 	{
 		GameObject fighterObject = Instantiate(this.fighterPrefab, container);
@@ -60,7 +73,6 @@ public class FightMain : MonoBehaviour
 	private void giveTurnTo(CharInFight fighter)
 	{
 		this.launcher = fighter.gameObject;
-		this.canSelectSpell = true;
 		var spells = fighter.warrior.getClasse().spellList;
 		for (int i = 0; i < this.spellButtons.Length; i++)
 		{
@@ -77,6 +89,7 @@ public class FightMain : MonoBehaviour
 	private void dialogClosed()
 	{
 		this.fightDialogBoxRaycast.gameObject.SetActive(false);
+		this.canSelectSpell = true;
 		Debug.Log("fight dialog box closed");
 	}
 
@@ -110,6 +123,7 @@ public class FightMain : MonoBehaviour
 
 		this.unselectSpell();
 		launcherFighter.unselectAllSpells();
+		launcherFighter.showSpells();
 		FightModel.Instance.showAllLifeBar = true;
 	}
 }

@@ -18,7 +18,7 @@ public class FightTests
         beforeLoad?.Invoke();
         UnityEngine.SceneManagement.SceneManager.LoadScene("FightScene");
         Engine.Wait(0.1f);
-        if (closeDialog) Click("FightDialogBoxRaycast");
+        if (closeDialog) { Click("FightDialogBoxRaycast"); Engine.Wait(0.5f); }
         return FightModel.Instance.fightMain;
     }
 
@@ -40,7 +40,9 @@ public class FightTests
         FightMain fight = Open(() => Hero(0).life = 0, false);
         Assert.True(Active("Warrior0") && Active("Warrior1") && Active("Monster0"));
         Assert.Equal("Warrior1", fight.launcher.name);
-        Assert.True(fight.canSelectSpell);
+        Engine.KeyDown(KeyCode.Alpha1);
+        Engine.Wait(0.2f);
+        Assert.Null(fight.selectedSpell);
         Assert.Equal(1, Get<SpellBehaviour>("Spell0").spellId);
         Assert.Equal(4, Get<SpellBehaviour>("Spell1").spellId);
         Assert.False(Active("Spell2"));
@@ -58,7 +60,7 @@ public class FightTests
         Click("Spell0");
         Assert.Equal(0, fight.selectedSpell.spellId);
         Assert.True(Get<SpellBehaviour>("Spell0").isSelected);
-        Get<SpellBehaviour>("Spell2").keyShortcutPressed();
+        Engine.KeyDown(KeyCode.Alpha3);
         Engine.Wait(0.2f);
         Assert.Equal(3, fight.selectedSpell.spellId);
         Assert.False(Get<SpellBehaviour>("Spell0").isSelected);
@@ -76,6 +78,10 @@ public class FightTests
         Assert.False(Get<SpellBehaviour>("Spell2").isSelected);
         Click("Monster0");
         Assert.Equal(25, Fighter("Monster0").life);
+        Click("Spell3");
+        Assert.False(Active("Spells"));
+        Click("Warrior0");
+        Assert.True(Active("Spells"));
     }
 
     [Fact]

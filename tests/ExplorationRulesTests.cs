@@ -58,6 +58,10 @@ public class ExplorationRulesTests
         Assert.Equal("(1, 0) (1, 1) (1, 2) (1, 3) (2, 3)", Coords(MultipleMoveUtil.getShortestPath(At(0, 0), At(2, 3), DungeonModel.Instance.dungeon)));
         // (4, 2) is walled on every side until the toggle switch opens it.
         Assert.Null(MultipleMoveUtil.getShortestPath(At(0, 0), At(4, 2), DungeonModel.Instance.dungeon));
+        // A loop of 8 rooms visited (0, 0) to (3, 0), then back along the top to (0, 1).
+        List<Room> loop = (from i in Enumerable.Range(0, 8) let x = i < 4 ? i : 7 - i
+            select new Room { posX = x, posY = i / 4, openLeft = x > 0, openRight = x < 3, openTop = i == 0 || i == 3, openBottom = i == 4 || i == 7 }).ToList();
+        Assert.Equal("(3, 1) (2, 1) (1, 1)", Coords(MultipleMoveUtil.getShortestPath(loop[3], loop[6], new Dungeon { roomList = loop }, Enumerable.Range(0, 8).ToList(), new List<int>())));
     }
 
     [Fact]

@@ -1,7 +1,7 @@
 /*
  * End-of-dungeon window shown once the treasure is opened. hasFinishDungeon records the quest as
- * finished in the player's save, pays the treasure's gold and items, shows one star per bonus
- * challenge of the quest (won or lost, one after the other) and saves.
+ * finished in the player's save, pays the treasure's gold and items unless it was opened before,
+ * shows one star per bonus challenge of the quest (won or lost, one after the other) and saves.
  */
 using System;
 using System.Collections.Generic;
@@ -47,6 +47,8 @@ public class TreasureWindow : SoundPlayer
         }
 
         QuestFinished questFinished = PlayerService.getQuestFinishedInformation(quest.number);
+        // Opened before: the quest was finished, or for a manor this floor was passed.
+        bool alreadyOpen = dungeonModel.isManor() ? questFinished.pourcentAchieved >= pourcentAchieved : PlayerService.hasFinishQuest(quest.number);
         if (!PlayerService.hasFinishQuest(quest.number))
         {
             player.questFinishedList.Add(questFinished);
@@ -57,7 +59,7 @@ public class TreasureWindow : SoundPlayer
             player.currentQuestNumber++;
         }
 
-        Treasure treasure = dungeonModel.dungeon.treasure;
+        Treasure treasure = alreadyOpen ? new Treasure() : dungeonModel.dungeon.treasure;
         player.gold += treasure.gold;
         goldText.text = "+" + treasure.gold;
         itemsText.text = string.Empty;

@@ -255,6 +255,8 @@ public class ExplorationTests
         Model.isHeroic = true;
         Main.treasureWindow.hasFinishDungeon();
         Assert.Equal(200, finished.pourcentAchieved);
+        // The manor's fourth floor pays, the heroic replay of the finished quest does not.
+        Assert.Equal(PlayerModel.STARTING_GOLD + 100, Player.gold);
     }
 
     [Fact]

@@ -2,7 +2,8 @@
  * Shows what a trap did to the team. applyTrap takes the trap's damage times its level from every
  * living warrior (life not below 0) and counts the triggered trap for the NO_TRAP_ACTIVATED bonus
  * challenge; a trap disabled by a skill (the cell's skillUsedToAvoidFight) does neither and is
- * shown as disarmed. Its continue button is wired by ExplorationMain once the result has been seen.
+ * shown as disarmed. Its continue button is wired by ExplorationMain once the result has been seen;
+ * clean drops that wiring of the trap before.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -15,6 +16,7 @@ public class TrapResultModal : MonoBehaviour
     public void clean()
     {
         resultText.text = string.Empty;
+        validButton.onClick.RemoveAllListeners();
     }
 
     public void showWithoutAnimation()

@@ -146,16 +146,23 @@ public class ExplorationTests
     [Fact]
     public void TrapHurtsTheTeamThenGameOver()
     {
-        Open(p => p.team.warriorList.ForEach(w => w.life = 10));
-        Place(1, 0);
-        Key(KeyCode.RightArrow, 1.5f);
-        Assert.Equal("Spikes lvl 1: 10 damage", Main.trapModal.GetComponent<TrapModal>().trapText.text);
-        Click("Trap Continue", 1f);
-        Assert.Equal("(2, 0)", At);
+        Open(p => p.team.warriorList.ForEach(w => w.life = 20));
+        string logged = null;
+        for (int trap = 1; trap <= 2; trap++)
+        {
+            Model.cleanedRoomIndex.Remove(Index(2, 0));
+            Place(1, 0);
+            Key(KeyCode.RightArrow, 1.5f);
+            Assert.Equal("Spikes lvl 1: 10 damage", Main.trapModal.GetComponent<TrapModal>().trapText.text);
+            Click("Trap Continue", 1f);
+            Assert.Equal("(2, 0)", At);
+            Assert.Equal(trap, Model.numberOfTrapTriggered);
+            Engine.Wait(1f);
+            logged = TestSetup.Logged(() => Click("Trap Result Continue", 0.3f));
+        }
         Assert.All(Player.team.warriorList, w => Assert.Equal(0, w.life));
-        Assert.Equal(1, Model.numberOfTrapTriggered);
-        Engine.Wait(1f);
-        Click("Trap Result Continue", 0.3f);
+        // The second trap's Continue runs once.
+        Assert.Single(logged.Split('\n'), line => line == "displayGameOverWindow");
         Assert.True(Main.gameOverWindow.activeSelf);
         Engine.Wait(1.1f);
         Assert.True(Main.gameOverWindow.GetComponent<GameOverWindow>().content.activeSelf);

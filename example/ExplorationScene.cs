@@ -114,7 +114,7 @@ public static class ExplorationScene
         sign.signText = Add<Text>("SignText", sign.transform);
         Button(Make("Close Sign", sign.transform), () => sign.gameObject.SetActive(false));
 
-        var password = main.passwordModal = Add<PasswordModal>("PasswordModal", canvas, false);
+        var password = main.passwordModal = Popup("PasswordModal", canvas, "infoContainer").AddComponent<PasswordModal>();
         password.passwordInput = Add<InputField>("PasswordInput", password.transform);
         password.messageText = Add<Text>("PasswordMessage", password.transform);
         Button(Make("Password OK", password.transform), () => password.validatePassword(password.passwordInput.text));

@@ -217,6 +217,7 @@ public class ExplorationTests
         Key(KeyCode.RightArrow, 1.5f);
         Main.passwordModal.passwordInput.text = "open";
         Click("Password OK", 2.5f);
+        Click("Cell 1 0", 1.5f);
         Assert.Equal("(1, 1)", At);
         Main.passwordModal.passwordInput.text = " Sesame";
         Click("Password OK", 2.5f);

@@ -136,6 +136,7 @@ public class ExplorationRulesTests
     public void BonusChallenges_CheckTheRunCounters()
     {
         DungeonModel model = Begin();
+        Assert.All(System.Enum.GetValues<BonusChallenge>(), c => Assert.NotEqual("CHALLENGE_" + (int)c, Strings.Get("CHALLENGE_" + (int)c)));
         model.numberOfPotionUsed = 3;
         model.numberOfSkillsUsed = 4;
         Assert.True(BonusChallengeValidator.doesPlayerHasSuccessBonus(BonusChallenge.MAX_POTION_3));

@@ -171,22 +171,14 @@ public class ExplorationTests
     [Fact]
     public void DisarmSkillWalksInUnharmed()
     {
-        var talent = new Talent { talentId = 100, skillId = 1, skillUnlock = true };
-        GameModel.Instance.talentList.Add(talent);
-        try
-        {
-            Open(p => p.team.warriorList[1].talentLevelList.Add(new TalentLevel { talentId = 100, level = 1 }));
-            Place(1, 0);
-            Key(KeyCode.RightArrow, 1.5f);
-            Click("Skill SKILL_DISARM", 1f);
-            Assert.Equal("(2, 0)", At);
-            Assert.Equal(0, Model.numberOfTrapTriggered);
-            Assert.All(Player.team.warriorList, w => Assert.Equal(w.stats.life, w.life));
-        }
-        finally
-        {
-            GameModel.Instance.talentList.Remove(talent);
-        }
+        // The warrior buys the disarm talent of its tree (9, after talent 0's three levels).
+        Open(p => { Warrior warrior = p.team.warriorList[0]; warrior.talentPoints = 4; foreach (int id in new[] { 0, 0, 0, 9 }) if (warrior.canUpgradeTalent(id)) warrior.upgradeTalent(id); });
+        Place(1, 0);
+        Key(KeyCode.RightArrow, 1.5f);
+        Click("Skill SKILL_DISARM", 1f);
+        Assert.Equal("(2, 0)", At);
+        Assert.Equal(0, Model.numberOfTrapTriggered);
+        Assert.All(Player.team.warriorList, w => Assert.Equal(w.stats.life, w.life));
     }
 
     [Fact]

@@ -145,16 +145,23 @@ public class ExplorationTests
     [Fact]
     public void TrapHurtsTheTeamThenGameOver()
     {
-        Open(p => p.team.warriorList.ForEach(w => w.life = 10));
-        Place(1, 0);
-        Key(KeyCode.RightArrow, 1.5f);
-        Assert.Equal("Spikes lvl 1: 10 damage", Main.trapModal.GetComponent<TrapModal>().trapText.text);
-        Click("Trap Continue", 1f);
-        Assert.Equal("(2, 0)", At);
+        Open(p => p.team.warriorList.ForEach(w => w.life = 20));
+        string logged = null;
+        for (int trap = 1; trap <= 2; trap++)
+        {
+            Model.cleanedRoomIndex.Remove(Index(2, 0));
+            Place(1, 0);
+            Key(KeyCode.RightArrow, 1.5f);
+            Assert.Equal("Spikes lvl 1: 10 damage", Main.trapModal.GetComponent<TrapModal>().trapText.text);
+            Click("Trap Continue", 1f);
+            Assert.Equal("(2, 0)", At);
+            Assert.Equal(trap, Model.numberOfTrapTriggered);
+            Engine.Wait(1f);
+            logged = TestSetup.Logged(() => Click("Trap Result Continue", 0.3f));
+        }
         Assert.All(Player.team.warriorList, w => Assert.Equal(0, w.life));
-        Assert.Equal(1, Model.numberOfTrapTriggered);
-        Engine.Wait(1f);
-        Click("Trap Result Continue", 0.3f);
+        // The second trap's Continue runs once.
+        Assert.Single(logged.Split('\n'), line => line == "displayGameOverWindow");
         Assert.True(Main.gameOverWindow.activeSelf);
         Engine.Wait(1.1f);
         Assert.True(Main.gameOverWindow.GetComponent<GameOverWindow>().content.activeSelf);
@@ -163,22 +170,14 @@ public class ExplorationTests
     [Fact]
     public void DisarmSkillWalksInUnharmed()
     {
-        var talent = new Talent { talentId = 100, skillId = 1, skillUnlock = true };
-        GameModel.Instance.talentList.Add(talent);
-        try
-        {
-            Open(p => p.team.warriorList[1].talentLevelList.Add(new TalentLevel { talentId = 100, level = 1 }));
-            Place(1, 0);
-            Key(KeyCode.RightArrow, 1.5f);
-            Click("Skill SKILL_DISARM", 1f);
-            Assert.Equal("(2, 0)", At);
-            Assert.Equal(0, Model.numberOfTrapTriggered);
-            Assert.All(Player.team.warriorList, w => Assert.Equal(w.stats.life, w.life));
-        }
-        finally
-        {
-            GameModel.Instance.talentList.Remove(talent);
-        }
+        // The warrior buys the disarm talent of its tree (9, after talent 0's three levels).
+        Open(p => { Warrior warrior = p.team.warriorList[0]; warrior.talentPoints = 4; foreach (int id in new[] { 0, 0, 0, 9 }) if (warrior.canUpgradeTalent(id)) warrior.upgradeTalent(id); });
+        Place(1, 0);
+        Key(KeyCode.RightArrow, 1.5f);
+        Click("Skill SKILL_DISARM", 1f);
+        Assert.Equal("(2, 0)", At);
+        Assert.Equal(0, Model.numberOfTrapTriggered);
+        Assert.All(Player.team.warriorList, w => Assert.Equal(w.stats.life, w.life));
     }
 
     [Fact]
@@ -209,6 +208,7 @@ public class ExplorationTests
         Key(KeyCode.RightArrow, 1.5f);
         Main.passwordModal.passwordInput.text = "open";
         Click("Password OK", 2.5f);
+        Click("Cell 1 0", 1.5f);
         Assert.Equal("(1, 1)", At);
         Main.passwordModal.passwordInput.text = " Sesame";
         Click("Password OK", 2.5f);
@@ -254,6 +254,8 @@ public class ExplorationTests
         Model.isHeroic = true;
         Main.treasureWindow.hasFinishDungeon();
         Assert.Equal(200, finished.pourcentAchieved);
+        // The manor's fourth floor pays, the heroic replay of the finished quest does not.
+        Assert.Equal(PlayerModel.STARTING_GOLD + 100, Player.gold);
     }
 
     [Fact]

@@ -1,7 +1,8 @@
 /*
  * Shows a localized dialog and activates the shared raycast overlay linked to it. The dialog
- * closes on a gamepad A press or an overlay click. The close callback and then the optional
- * delegate run half a second after it hides.
+ * closes, and hides the overlay, on a gamepad A press or an overlay click. The close callback and
+ * then the optional delegate run half a second after it hides, or at once when the next dialog is
+ * shown before then.
  */
 using Facebook.Unity;
 using System;
@@ -45,6 +46,11 @@ public class FightDialogBox : MonoBehaviour {
 
     public void showDialog(string tag, Action closeAction, Action delegateAction)
     {
+		if (this.IsInvoking("callOnDelegateActions"))
+		{
+			this.CancelInvoke("callOnDelegateActions");
+			this.callOnDelegateActions();
+		}
 		this.dialogText.text = Strings.Get(tag);
 		this.gameObject.SetActive(true);
 		callbackOnClose = closeAction;
@@ -65,6 +71,7 @@ public class FightDialogBox : MonoBehaviour {
 			return;
 		}
 		this.gameObject.SetActive(false);
+		FightModel.Instance.fightMain.fightDialogBoxRaycast.gameObject.SetActive(false);
 		// callOnDelegateActions is called by name through Invoke, 0.5 seconds later.
 		this.Invoke("callOnDelegateActions", 0.5f);
 	}

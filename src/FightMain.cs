@@ -88,7 +88,6 @@ public class FightMain : MonoBehaviour
 
 	private void dialogClosed()
 	{
-		this.fightDialogBoxRaycast.gameObject.SetActive(false);
 		this.canSelectSpell = true;
 		Debug.Log("fight dialog box closed");
 	}

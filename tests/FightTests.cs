@@ -111,19 +111,29 @@ public class FightTests
     [Fact]
     public void TheDialogBoxClosesOnceOnAOrAClickThenRunsItsCallback()
     {
-        Open(null, false);
+        FightMain fight = Open(null, false);
+        var overlay = Get<FightDialogBoxRaycast>("FightDialogBoxRaycast");
         string log = TestSetup.Logged(() =>
         {
             Engine.KeyDown(KeyCode.Return);
             Engine.Frame();
-            Assert.False(Active("FightDialogBox"));
-            Engine.Click(GameObject.Find("FightDialogBoxRaycast"));
+            Assert.False(Active("FightDialogBox") || Active("FightDialogBoxRaycast"));
+            overlay.Click();
             Engine.Wait(0.4f);
         });
         Assert.DoesNotContain("fight dialog box closed", log);
         Assert.True(FightModel.Instance.canInteract());
         log = TestSetup.Logged(() => Engine.Wait(0.2f));
         Assert.Equal(1, log.Split("fight dialog box closed").Length - 1);
+
+        // A dialog shown before the last one's callback ran: that callback runs first, not its own.
+        int secondClosed = 0, thirdClosed = 0;
+        fight.fightDialogBox.showDialog("FIGHT_START", () => secondClosed++, null);
+        Click("FightDialogBoxRaycast");
+        fight.fightDialogBox.showDialog("FIGHT_START", () => thirdClosed++, null);
+        Engine.Wait(0.6f);
+        Assert.Equal((1, 0), (secondClosed, thirdClosed));
+        Assert.True(Active("FightDialogBox") && Active("FightDialogBoxRaycast"));
     }
 
     [Fact]

@@ -277,6 +277,11 @@ namespace UnityEngine
             invocations.RemoveAll(i => i.target == target && (methodName == null || i.methodName == methodName));
         }
 
+        internal static bool IsInvoking(MonoBehaviour target, string methodName)
+        {
+            return invocations.Exists(i => i.target == target && i.methodName == methodName);
+        }
+
         // Due Invoke calls, in the order they fall due. As in Unity, they also reach inactive objects.
         static void RunInvocations()
         {

@@ -1212,7 +1212,7 @@ public class ExplorationMain : SceneWithHelpWindow
         {
             return true;
         }
-        if (PlayerModel.Instance.menusInstance.myTeamModal.gameObject.activeSelf || PlayerModel.Instance.menusInstance.rightMenu.IsCharacterWindowOpen())
+        if ((PlayerModel.Instance.menusInstance.myTeamModal != null && PlayerModel.Instance.menusInstance.myTeamModal.gameObject.activeSelf) || PlayerModel.Instance.menusInstance.rightMenu.IsCharacterWindowOpen())
         {
             return true;
         }

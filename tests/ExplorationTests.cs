@@ -82,6 +82,10 @@ public class ExplorationTests
         Key(KeyCode.RightArrow, 1.5f);
         Assert.Equal("(0, 1)", At);
         Assert.Equal(90, Model.timer);
+        // Menus without a team modal still take map clicks.
+        PlayerModel.Instance.menusInstance.myTeamModal = null;
+        Click("Cell 0 0", 1.5f);
+        Assert.Equal("(0, 0)", At);
     }
 
     [Fact]

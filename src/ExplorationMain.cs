@@ -19,8 +19,8 @@ public class ExplorationMain : SceneWithHelpWindow
 {
 
     /// <summary>
-    /// Full-screen cover raised in Start and hidden from Update once DelayedInit has set
-    /// removeMask, so the half-built map is never shown.
+    /// Full-screen cover raised in Start and faded out, then hidden, from Update once DelayedInit
+    /// has set removeMask, so the half-built map is never shown.
     /// </summary>
     public GameObject loadingMask;
     private bool removeMask = false;
@@ -401,7 +401,7 @@ public class ExplorationMain : SceneWithHelpWindow
         if (removeMask)
         {
             float alpha = loadingMask.GetComponent<Image>().color.a;
-            if (alpha > 10f)
+            if (alpha > 0f)
             {
                 loadingMask.GetComponent<Image>().color = new Color(0, 0, 0, alpha - 0.01f);
             } 

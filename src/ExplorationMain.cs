@@ -1314,7 +1314,8 @@ public class ExplorationMain : SceneWithHelpWindow
     {
         meetingTrapOrMonster = true;
         monsterModal.GetComponent<MonsterModal>().showWithAnimation();
-        monsterModal.GetComponent<MonsterModal>().validButton.onClick.AddListener(delegate() { hideModalAndMove(); });
+        monsterModal.GetComponent<MonsterModal>().validButton.onClick.RemoveListener(hideModalAndMove);
+        monsterModal.GetComponent<MonsterModal>().validButton.onClick.AddListener(hideModalAndMove);
         Room room = getCurrentCell().room;
         
         Group groupToLoad = room.getMonsterGroup();
@@ -1331,7 +1332,8 @@ public class ExplorationMain : SceneWithHelpWindow
     {
         meetingTrapOrMonster = true;
         trapModal.GetComponent<TrapModal>().showWithAnimation();
-        trapModal.GetComponent<TrapModal>().validButton.onClick.AddListener(delegate() { hideModalAndMove(); });
+        trapModal.GetComponent<TrapModal>().validButton.onClick.RemoveListener(hideModalAndMove);
+        trapModal.GetComponent<TrapModal>().validButton.onClick.AddListener(hideModalAndMove);
         trapModal.GetComponent<TrapModal>().loadUI(getCurrentCell().room.trapId, getCurrentCell().room.trapLevel);
     }
 

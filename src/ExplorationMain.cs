@@ -1025,6 +1025,7 @@ public class ExplorationMain : SceneWithHelpWindow
         // stays true until teleportToPosition finishes.
         if (roomTemp.hasAPortal() && !isCleaned)
         {
+            stopAutoMove();
             Room otherRoom = DungeonModel.Instance.dungeon.getOtherPortalRoom(cellToMove.room);
             Cell otherCell = explorationMap.getCellAtPos(otherRoom.posX, otherRoom.posY);
 

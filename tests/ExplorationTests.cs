@@ -228,6 +228,13 @@ public class ExplorationTests
         Key(KeyCode.UpArrow, 2.5f);
         Assert.Equal("(0, 3)", At);
         Assert.True(Cell(0, 3).transform.localPosition == Main.characterToken.transform.localPosition);
+        // An auto-move through a portal room ends there: the token lands on the pair and stays.
+        Place(1, 3);
+        Model.addRoomAsVisited(Index(0, 2));
+        Click("Cell 0 2", 3f);
+        Assert.Equal("(2, 2)", At);
+        Assert.False(Main.isAutoMoving);
+        Assert.True(Cell(2, 2).transform.localPosition == Main.characterToken.transform.localPosition);
     }
 
     [Fact]

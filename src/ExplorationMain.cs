@@ -174,14 +174,14 @@ public class ExplorationMain : SceneWithHelpWindow
     {
         // The menus prefab is stretched to fill its container: zero offsets on both corners and
         // unit scale.
-        GameObject menusTemp = Instantiate(menuPrefabs);
-        menusTemp.transform.SetParent(menuContainer.transform);
-        menusTemp.transform.localScale = new Vector3(1f, 1f, 1f);
-        menusTemp.GetComponent<RectTransform>().offsetMin = new Vector2(0, 0);
-        menusTemp.GetComponent<RectTransform>().offsetMax = new Vector2(0, 0);
-        menusTemp.transform.localPosition = new Vector3(0, 0, 0);
+        GameObject menus = Instantiate(menuPrefabs);
+        menus.transform.SetParent(menuContainer.transform);
+        menus.transform.localScale = new Vector3(1f, 1f, 1f);
+        menus.GetComponent<RectTransform>().offsetMin = new Vector2(0, 0);
+        menus.GetComponent<RectTransform>().offsetMax = new Vector2(0, 0);
+        menus.transform.localPosition = new Vector3(0, 0, 0);
         
-        PlayerModel.Instance.menusInstance = menusTemp.GetComponent<Menus>();
+        PlayerModel.Instance.menusInstance = menus.GetComponent<Menus>();
         timer = DateTime.Now;
         PlayerModel.Instance.exploMain = this;
         PlayerModel.Instance.currentScene = "ExplorationScene";
@@ -784,21 +784,21 @@ public class ExplorationMain : SceneWithHelpWindow
     /// </summary>
     public void endFlip(Cell cell)
     {
-        Room roomTemp = cell.room;
+        Room room = cell.room;
         cellToMove = cell;
         
         if (!DungeonModel.Instance.hasVisitedRoomIndex(cellToMove.roomIndex))
         {
             DungeonModel.Instance.addRoomAsVisited(cellToMove.roomIndex);
         }
-        bool roomTempIsCleaned = DungeonService.isRoomCleaned(cell.roomIndex);
+        bool isCleaned = DungeonService.isRoomCleaned(cell.roomIndex);
         this.getCurrentCell().stopMusicOnCell();
         // The room becomes current now only if it has no door, or its door is already open, and it
         // is not a magic door. A locked room becomes current in endOfMovement once the move
         // completes.
-        if (!roomTemp.hasADoor() || roomTempIsCleaned)
+        if (!room.hasADoor() || isCleaned)
         {
-            if (!roomTemp.hasAMagicDoor())
+            if (!room.hasAMagicDoor())
             {
                 DungeonModel.Instance.currentRoomIndex = cellToMove.roomIndex;
             }
@@ -810,9 +810,9 @@ public class ExplorationMain : SceneWithHelpWindow
         // Meeting a group does not move the token. The dialog, if any, shows at 0.1 s and the
         // monster modal at 1 s, and the move resumes from the modal through
         // hideModalWithSkillAndMove.
-        if (roomTemp.hasAGroup() && !roomTempIsCleaned)
+        if (room.hasAGroup() && !isCleaned)
         {
-            if (roomTemp.hasADialog())
+            if (room.hasADialog())
             {
                 Invoke("showDialogModal", 0.1f);
             }
@@ -822,9 +822,9 @@ public class ExplorationMain : SceneWithHelpWindow
             Invoke("showMonsterModal", 1f);
             return;
         }
-        if (roomTemp.hasATrap() && !roomTempIsCleaned)
+        if (room.hasATrap() && !isCleaned)
         {
-            if (roomTemp.hasADialog())
+            if (room.hasADialog())
             {
                 Invoke("showDialogModal", 0.1f);
             }
@@ -838,36 +838,36 @@ public class ExplorationMain : SceneWithHelpWindow
         // dialog only the dialog is shown. Without enough keys, for example 2 required, the
         // message gets "%number" replaced by "2"; for exactly 1 key the "(s)" plural marker is
         // also removed.
-        if (roomTemp.hasADoor() && !roomTempIsCleaned)
+        if (room.hasADoor() && !isCleaned)
         {
-            if (DungeonService.hasEnoughKey(roomTemp.numberOfKeyRequired))
+            if (DungeonService.hasEnoughKey(room.numberOfKeyRequired))
             {
-                if (roomTemp.hasADialog())
+                if (room.hasADialog())
                 {
                     Debug.Log("Don't open dialog now");
                     Invoke("showDialogModal", 0.1f);
                 }
                 else
                 {
-                    openDoor(roomTemp.numberOfKeyRequired);
+                    openDoor(room.numberOfKeyRequired);
                     return;
                 }
             }
             else
             {
-                Debug.Log("have a dialog : " + roomTemp.hasADialog());
-                if(roomTemp.hasADialog())
+                Debug.Log("have a dialog : " + room.hasADialog());
+                if(room.hasADialog())
                 {
                     Invoke("showDialogModal", 0.1f);
                 }
                 else
                 {
-                    string strTemp = Strings.Get("YOU_NEED_A_KEY").Replace("%number", roomTemp.numberOfKeyRequired + "");
-                    if (roomTemp.numberOfKeyRequired == 1)
+                    string message = Strings.Get("YOU_NEED_A_KEY").Replace("%number", room.numberOfKeyRequired + "");
+                    if (room.numberOfKeyRequired == 1)
                     {
-                        strTemp = strTemp.Replace("(s)", "");
+                        message = message.Replace("(s)", "");
                     }
-                    infoContainer.showInfo(strTemp);
+                    infoContainer.showInfo(message);
                 }
             }
             return;
@@ -875,9 +875,9 @@ public class ExplorationMain : SceneWithHelpWindow
         
         // The password modal calls openMagicDoor only when it accepts the entry; without that call
         // the token does not move.
-        if (roomTemp.hasAMagicDoor() && !roomTempIsCleaned)
+        if (room.hasAMagicDoor() && !isCleaned)
         {
-            passwordModal.showPasswordModal(roomTemp.password, new Action(openMagicDoor));
+            passwordModal.showPasswordModal(room.password, new Action(openMagicDoor));
         }
         else
         {
@@ -930,7 +930,7 @@ public class ExplorationMain : SceneWithHelpWindow
         characterToken.GetComponent<CharToken>().hideArrows();
         cellToMove.OnMouseExit();
 
-        Room roomTemp = cellToMove.room;
+        Room room = cellToMove.room;
         var isCleaned = DungeonService.isRoomCleaned(cellToMove.roomIndex);
         
         // In auto-move the reached room leaves the list; an empty list ends auto-move. Any event
@@ -948,7 +948,7 @@ public class ExplorationMain : SceneWithHelpWindow
 
         // A dialog room is marked cleaned right away, so its dialog plays only once; the modal
         // opens 0.3 s later.
-        if (roomTemp.hasADialog() && !isCleaned)
+        if (room.hasADialog() && !isCleaned)
         {
             stopAutoMove();
             DungeonService.setRoomAsCleaned(cellToMove.roomIndex);
@@ -957,14 +957,14 @@ public class ExplorationMain : SceneWithHelpWindow
         // A fight returns early, so the key, treasure, sign, switch, portal and vase handlers and
         // the final map refresh do not run on that arrival. A fight avoided by a skill skips this
         // branch and falls through to them.
-        if (roomTemp.hasAGroup() && !isCleaned && !cellToMove.skillUsedToAvoidFight)
+        if (room.hasAGroup() && !isCleaned && !cellToMove.skillUsedToAvoidFight)
         {
             stopAutoMove();
             cellToMove.animTokenBeforeFight();
             Invoke("StartFight", 0.4f);
             return;
         }
-        else if (roomTemp.hasATrap() && !isCleaned)
+        else if (room.hasATrap() && !isCleaned)
         {
             stopAutoMove();
             // The trap result is shown and applied at once, but its Continue button is wired only
@@ -973,25 +973,25 @@ public class ExplorationMain : SceneWithHelpWindow
             trapResultModal.SetActive(true);
             trapResult.clean();
             trapResult.showWithoutAnimation();
-            trapResultModal.GetComponent<TrapResultModal>().applyTrap(roomTemp.getTrap(), roomTemp.trapLevel);
+            trapResultModal.GetComponent<TrapResultModal>().applyTrap(room.getTrap(), room.trapLevel);
             Invoke("activateContinueButtonOnTrapResult", 1f);
 
             DungeonService.setRoomAsCleaned(cellToMove.roomIndex);
         }
         
-        if (roomTemp.hasSecondaryEvent() && !isCleaned)
+        if (room.hasSecondaryEvent() && !isCleaned)
         {
             stopAutoMove();
-            showConfirmInspectSecondaryEvent(roomTemp.secondaryEvent);
+            showConfirmInspectSecondaryEvent(room.secondaryEvent);
         }
 
-        if (roomTemp.hasAKey() && !isCleaned)
+        if (room.hasAKey() && !isCleaned)
         {
             stopAutoMove();
             Debug.Log("has a key and not cleaned yet ");
             // When the room also has a dialog, the key is not awarded here; the room is still
             // marked cleaned.
-            if (!roomTemp.hasADialog())
+            if (!room.hasADialog())
             {
                 showGetAKey();
             }
@@ -1000,22 +1000,22 @@ public class ExplorationMain : SceneWithHelpWindow
         
         // The treasure prompt has no cleaned check, so it reappears on every visit to a treasure
         // room. showConfirmOpenTreasure decides whether it can open.
-        if (roomTemp.hasTreasure)
+        if (room.hasTreasure)
         {
             stopAutoMove();
             showConfirmOpenTreasure();
         }
         
         // Signs are shown on every visit, even after the room is marked cleaned.
-        if (roomTemp.hasASignPanel())
+        if (room.hasASignPanel())
         {
-            signModal.loadSignText(roomTemp.signPanel);
+            signModal.loadSignText(room.signPanel);
             DungeonService.setRoomAsCleaned(cellToMove.roomIndex);
         }
         
-        if (roomTemp.hasAToggleSwitch() && !isCleaned)
+        if (room.hasAToggleSwitch() && !isCleaned)
         {
-            ToggleSwitchManager.ActivateToggleSwitch(roomTemp.toggleSwitch, DungeonModel.Instance.dungeon);
+            ToggleSwitchManager.ActivateToggleSwitch(room.toggleSwitch, DungeonModel.Instance.dungeon);
             SoundHelper.Instance.play("exploration/switch");
             DungeonService.setRoomAsCleaned(cellToMove.roomIndex);
         }
@@ -1023,7 +1023,7 @@ public class ExplorationMain : SceneWithHelpWindow
         // An uncleaned portal teleports to the paired room. If that room is still unexplored it is
         // flagged to flip and marked visited, and the jump waits 1 s instead of 0.1 s. isMoving
         // stays true until teleportToPosition finishes.
-        if (roomTemp.hasAPortal() && !isCleaned)
+        if (room.hasAPortal() && !isCleaned)
         {
             stopAutoMove();
             Room otherRoom = DungeonModel.Instance.dungeon.getOtherPortalRoom(cellToMove.room);
@@ -1044,10 +1044,10 @@ public class ExplorationMain : SceneWithHelpWindow
         
         // Vases are tracked by id in vaseDiscoveredList, so each vase breaks once, independently
         // of the room's cleaned state.
-        if (roomTemp.vase > 0 && !DungeonModel.Instance.vaseDiscoveredList.Contains(roomTemp.vase))
+        if (room.vase > 0 && !DungeonModel.Instance.vaseDiscoveredList.Contains(room.vase))
         {
-            Debug.Log("you break the vase : " + roomTemp.vase);
-            DungeonModel.Instance.vaseDiscoveredList.Add(roomTemp.vase);
+            Debug.Log("you break the vase : " + room.vase);
+            DungeonModel.Instance.vaseDiscoveredList.Add(room.vase);
             SoundHelper.Instance.play("exploration/vase");
 
             DungeonService.setRoomAsCleaned(cellToMove.roomIndex);

@@ -202,20 +202,20 @@ public class TalentDisplayer : ButtonMenuSelectable {
         this.talentImage.sprite = Resources.Load<Sprite>(talent.getPicturePath());
 
         TalentLevel talentLevel = EquipmentMain.selectedWarrior.getTalentLevelOfTalent(this.linkedTalentId);
-        int num = 0;
+        int level = 0;
         if (talentLevel != null)
         {
-            num = EquipmentMain.selectedWarrior.getTalentLevelOfTalent(this.linkedTalentId).level;
+            level = EquipmentMain.selectedWarrior.getTalentLevelOfTalent(this.linkedTalentId).level;
         }
-        this.talentHover.loadTalentHover(this.linkedTalentId, num);
-        this.talentPointsText.text = num + "/" + talent.nbLevel;
+        this.talentHover.loadTalentHover(this.linkedTalentId, level);
+        this.talentPointsText.text = level + "/" + talent.nbLevel;
 
         this.needDisplayTalentHoverLevelUp = false;
         // The next-level preview exists only strictly between 0 and max. At 2/5 it shows level 3.
         // At 0/5 the main hover already previews level 1, and at 5/5 there is nothing to preview.
-        if (num > 0 && num < talent.nbLevel)
+        if (level > 0 && level < talent.nbLevel)
         {
-            this.talentHoverLevelUp.loadTalentHover(this.linkedTalentId, (num + 1));
+            this.talentHoverLevelUp.loadTalentHover(this.linkedTalentId, (level + 1));
             this.needDisplayTalentHoverLevelUp = true;
         }
 

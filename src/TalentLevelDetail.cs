@@ -116,18 +116,18 @@ public class TalentLevelDetail : MonoBehaviour
         this.talentImage.sprite = Resources.Load<Sprite>(talent.getPicturePath());
 
         TalentLevel talentLevel = EquipmentMain.selectedWarrior.getTalentLevelOfTalent(this.linkedTalentId);
-        int num = 0;
+        int level = 0;
         if (talentLevel != null)
         {
-            num = EquipmentMain.selectedWarrior.getTalentLevelOfTalent(this.linkedTalentId).level;
+            level = EquipmentMain.selectedWarrior.getTalentLevelOfTalent(this.linkedTalentId).level;
         }
-        this.talentHover.loadTalentHover(this.linkedTalentId, num);
+        this.talentHover.loadTalentHover(this.linkedTalentId, level);
 
-        // The same rule as on the slot: preview level num+1 only for 0 < num < nbLevel, and the
+        // The same rule as on the slot: preview level+1 only for 0 < level < nbLevel, and the
         // panel is shown or hidden right here rather than on hover.
-        if (num > 0 && num < talent.nbLevel)
+        if (level > 0 && level < talent.nbLevel)
         {
-            this.talentHoverLevelUp.loadTalentHover(this.linkedTalentId, (num + 1));
+            this.talentHoverLevelUp.loadTalentHover(this.linkedTalentId, (level + 1));
             this.needDisplayTalentHoverLevelUp = true;
         }
         else
@@ -136,6 +136,6 @@ public class TalentLevelDetail : MonoBehaviour
         }
         this.talentHoverLevelUp.gameObject.SetActive(this.needDisplayTalentHoverLevelUp);
 
-        this.talentPointsText.text = num + "/" + talent.nbLevel;
+        this.talentPointsText.text = level + "/" + talent.nbLevel;
     }
 }

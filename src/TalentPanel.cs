@@ -19,11 +19,6 @@ public class TalentPanel : MonoBehaviour
 
     public int selectedTalentIndex;
 
-    public TalentPanel()
-    {
-
-    }
-
     public void loadTalentTree()
     {
         // Any previously built tree is destroyed first, so switching warriors or resetting points
@@ -37,8 +32,8 @@ public class TalentPanel : MonoBehaviour
 
         // The class name is title-cased into the prefab name, so a class named "mage" loads
         // "Talents_Mage".
-        string sName = "Talents_" + CultureInfo.CurrentCulture.TextInfo.ToTitleCase(warrior.getClasse().name);
-        this.loadedSkillTree = (GameObject)Instantiate(Resources.Load("prefabs/talents/talent_trees/" + sName));
+        string prefabName = "Talents_" + CultureInfo.CurrentCulture.TextInfo.ToTitleCase(warrior.getClasse().name);
+        this.loadedSkillTree = (GameObject)Instantiate(Resources.Load("prefabs/talents/talent_trees/" + prefabName));
         this.loadedSkillTree.transform.SetParent(this.talentTreeContainer.transform);
         this.loadedSkillTree.transform.localScale = new Vector3(1, 1, 1);
         // Each slot of the tree shows the class's talent of the same rank in the data.

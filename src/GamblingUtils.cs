@@ -232,9 +232,8 @@ public class GamblingUtils
     /// </summary>
     public static int selectBeer()
     {
-        bool beerCondition = true;
         List<Item> beers = GameModel.Instance.getAllItems().Where(obj => obj.type == 1
-                    && (obj.isSuperPotion == false) && (obj.applyDrunk == beerCondition)).ToList();
+                    && (obj.isSuperPotion == false) && obj.applyDrunk).ToList();
 
         return beers.ElementAt(UnityEngine.Random.Range(0, beers.Count)).item_id;
     }
@@ -244,9 +243,8 @@ public class GamblingUtils
     /// </summary>
     public static int selectSuperPotion(int minLevel, int maxLevel)
     {
-        bool superPotionCondition = true;
         List<Item> superPotions = GameModel.Instance.getAllItems().Where(obj => obj.type == 1
-                    && (obj.isSuperPotion == superPotionCondition)).ToList();
+                    && obj.isSuperPotion).ToList();
 
         return superPotions.ElementAt(UnityEngine.Random.Range(0, superPotions.Count)).item_id;
     }
@@ -272,9 +270,8 @@ public class GamblingUtils
     /// </summary>
     public static int selectHeroic(int minLevel, int maxLevel)
     {
-        bool heroicCondition = true;
-        List<Item> armors = GameModel.Instance.getAllItems().Where(obj => obj.lvl_req <= maxLevel && obj.lvl_req >= minLevel && obj.type == 2 && obj.isHeroic == heroicCondition).ToList();
-        return armors.ElementAt(UnityEngine.Random.Range(0, armors.Count)).item_id;
+        List<Item> heroicItems = GameModel.Instance.getAllItems().Where(obj => obj.lvl_req <= maxLevel && obj.lvl_req >= minLevel && obj.type == 2 && obj.isHeroic).ToList();
+        return heroicItems.ElementAt(UnityEngine.Random.Range(0, heroicItems.Count)).item_id;
     }
 
     /// <summary>
@@ -293,9 +290,8 @@ public class GamblingUtils
     /// </summary>
     public static int selectEnchantedItem(int minLevel, int maxLevel)
     {
-        bool enchantedCondition = true;
         List<Item> enchantedItems = GameModel.Instance.getAllItems().Where(obj => obj.lvl_req <= maxLevel && obj.lvl_req >= minLevel && obj.type == 2
-            && obj.isEnchanted == enchantedCondition).ToList();
+            && obj.isEnchanted).ToList();
 
         return enchantedItems.ElementAt(UnityEngine.Random.Range(0, enchantedItems.Count)).item_id;
     }
@@ -318,10 +314,10 @@ public class GamblingUtils
     /// </summary>
     public static int selectPirateItem()
     {
-        List<Item> nonHeroic = GameModel.Instance.getAllItems().Where(obj => obj.isPirate
+        List<Item> pirateItems = GameModel.Instance.getAllItems().Where(obj => obj.isPirate
             && obj.type == 2
             && obj.isHeroic == false ).ToList();
 
-        return nonHeroic.ElementAt(UnityEngine.Random.Range(0, nonHeroic.Count)).item_id;
+        return pirateItems.ElementAt(UnityEngine.Random.Range(0, pirateItems.Count)).item_id;
     }
 }

@@ -99,8 +99,8 @@ public class BonusChallengeValidator
         return true;
     }
     
-    public static bool hasUsedSkills(int numberUseOfSkillsMas)
+    public static bool hasUsedSkills(int skillNumber)
     {
-        return DungeonModel.Instance.numberOfSkillsUsed <= numberUseOfSkillsMas;
+        return DungeonModel.Instance.numberOfSkillsUsed <= skillNumber;
     }
 }

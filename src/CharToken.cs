@@ -99,7 +99,7 @@ public class CharToken : GameObjectAnimated {
 			topArrow.gameObject.SetActive(true);
 		}
 		if(r.canGoRight()) {
-			rightArrow.gameObject.gameObject.SetActive(true);
+			rightArrow.gameObject.SetActive(true);
 		}
 		if(r.canGoBottom()) {
 			bottomArrow.gameObject.SetActive(true);

@@ -147,8 +147,7 @@ public class EffectInformation : ObjectInOverlay
 				overRect.position = position;
 
 				// Sets the local z to 0 after the world placement.
-				Vector3 position2 = new Vector3(overRect.localPosition.x, overRect.localPosition.y, 0f);
-				overRect.localPosition = position2;
+				overRect.localPosition = new Vector3(overRect.localPosition.x, overRect.localPosition.y, 0f);
 			}
 
 		}

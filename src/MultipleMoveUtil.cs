@@ -12,10 +12,6 @@ public class MultipleMoveUtil
 {
     public static RoomPath endPath { get; set; }
 
-	public MultipleMoveUtil()
-	{
-	}
-
     /// <summary>
     /// Without visit lists, every room in the dungeon may be crossed.
     /// </summary>

@@ -557,10 +557,10 @@ public class SpellBehaviour : MonoBehaviour, IPointerEnterHandler, IPointerExitH
 		this.transform.SetParent(this.initialParent);
 		this.transform.position = this.initialPosition;
 
-		Spell spell2 = GameModel.Instance.spellList.ElementAt(spellId);
+		Spell droppedSpell = GameModel.Instance.spellList.ElementAt(spellId);
 		// SetParent appends the icon as the last child, so support spells restore their
 		// spellPosition index to keep their order.
-		if (spell2.isSupportSpell)
+		if (droppedSpell.isSupportSpell)
 		{
 			this.transform.SetSiblingIndex(spellPosition);
 		}

@@ -35,7 +35,7 @@ public class SubEffectBehaviour : MonoBehaviour
 
 		if (this.GetComponent<Image>() == null)
 		{
-			UnityEngine.Debug.LogError(this.gameObject.name + " doesn't have Image component !");
+			Debug.LogError(this.gameObject.name + " doesn't have Image component !");
 		}
 
 		// The sprite is replaced only while its current name contains subeffect_; for example, id

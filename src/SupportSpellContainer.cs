@@ -12,10 +12,6 @@ public class SupportSpellContainer : MonoBehaviour
 {
 	public List<SpellBehaviour> spellSupportList;
 
-	
-	public SupportSpellContainer()
-	{
-	}
 
 	// Use this for initialization
 	void Start()

@@ -232,7 +232,7 @@ public class TalentHover : MonoBehaviour
                 continue;
             }
 
-            this.addCaractViewer((int)bonus, propertyInfo.Name.ToString());
+            this.addCaractViewer((int)bonus, propertyInfo.Name);
         }
     }
 

@@ -1,5 +1,5 @@
 /*
- * Talent trees on the equipment screen (issue 6): show, tooltip, upgrade, reset through the host's
+ * Talent trees on the equipment screen: show, tooltip, upgrade, reset through the host's
  * EquipmentScene, then the rules they rest on. The selected warrior is the team's first (class
  * "warrior": talent 0 has 3 levels, 1, 2 and 9 require 0, 3 requires 1, 4 requires 1 and 2).
  */
